@@ -1,0 +1,13 @@
+using UnityEngine;
+
+// Token: 0x0200011A RID: 282
+public class ArchRivalsMenuCommands : MenuCommands
+{
+	/// <summary>
+	/// Game-specific hook into the shared menu commands; it adds nothing to the base yet.
+	/// </summary>
+	public ArchRivalsMenuCommands()
+	{
+		
+	}
+} // ArchRivalsMenuCommands

@@ -1,0 +1,12 @@
+// Token: 0x0200011B RID: 283
+public class ArchRivalsMenuManager : MenuManager
+{
+	/// <summary>
+	/// Per-game menu manager kept as its own type so scenes can reference it; it inherits all
+	/// behavior.
+	/// </summary>
+	public ArchRivalsMenuManager()
+	{
+		
+	}
+} // ArchRivalsMenuManager

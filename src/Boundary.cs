@@ -1,0 +1,11 @@
+// Token: 0x0200034C RID: 844
+public class Boundary
+{
+	/// <summary>
+	/// Plain serializable holder with no fields or setup yet.
+	/// </summary>
+	public Boundary()
+	{
+		
+	}
+} // Boundary

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+using Playnomics;
+using Prime31;
+
+/// <summary>
+/// Gauntlet variant that reuses all of the base wrapper and supplies its own OnDestroy.
+/// </summary>
+class Gauntlet2 : Gauntlet
+{
+	/// <summary>
+	/// Unity finds this method by name on the runtime type, so it runs in place of the base class's
+	/// private OnDestroy.
+	/// </summary>
+	void OnDestroy()
+	{
+	}
+}

@@ -104,6 +104,8 @@ public class ArcadeSceneController : MonoBehaviour {
     public GameObject GuiCamera { get; private set; }
     public StateEnum State { get; private set; }
     public ViewEnum CameraView { get; private set; }
+    public GameObject CurrentMachine { get; private set; }
+    public bool DeviceHasGyroscope { get { return false; } }
     
     // === CALLBACKS ===
     
@@ -258,6 +260,12 @@ public class ArcadeSceneController : MonoBehaviour {
     }
 	
 	public void SetStateToExamineUnlock( GameObject unlock ) {
+	}
+
+	public void SetStateToArcade() {
+	}
+
+	public void SetStateToUnlockables() {
 	}
 	
 	private void SetupState(bool fromOnStart, bool fromLevelLoad)

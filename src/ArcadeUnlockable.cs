@@ -1,9 +1,6 @@
 using UnityEngine;
 
-using com.pelterel;
 
-using com.pelterel.managers;
-using com.pelterel.audio;
 
 /// <summary>
 /// Marks a machine as unlockable; type is the only data it holds.

@@ -123,6 +123,6 @@ public enum FrequencyEnum {
 public enum NewsFeedPhase
 {
     Startup,
-    Multitask,
+    MultiTask,
     Interstitial
 }

@@ -83,7 +83,7 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		{
 			default:
 				Debug.Log ("Opening link: " + def.urlLink);
-				GameUtility.OpenURL(def.urlLink,this.GetType().ToString());
+				G.OpenURL(def.urlLink,this.GetType().ToString());
 				break;
 			case "pocket_pop":
 				Debug.LogWarning("PocketPop not implemented");
@@ -146,7 +146,7 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		{
 			// The hide runs on the next Update of a helper under GUICamera, not inside the pause
 			// callback.
-			ExternalActionOnUpdate.Create(CameraManager.Instance.GUICamera,()=>{NewsFeedHUD.NewsFeedInstance.HideFeed(NewsFeedHUD.ReasonOnHide.Break);});
+			ExternalActionOnUpdate.Create(ArcadeSceneController.Instance.GuiCamera,()=>{NewsFeedHUD.NewsFeedInstance.HideFeed(NewsFeedHUD.ReasonOnHide.Break);});
 			Debug.Log("FEED::PAUSE");
 		}
 		else
@@ -159,7 +159,7 @@ public class DynamicNewsFeedContent : MonoBehaviour
 	{
 		if (!onFocus)
 		{
-			ExternalActionOnUpdate.Create(CameraManager.Instance.GUICamera,()=>{NewsFeedHUD.NewsFeedInstance.HideFeed(NewsFeedHUD.ReasonOnHide.Break);});
+			ExternalActionOnUpdate.Create(ArcadeSceneController.Instance.GuiCamera,()=>{NewsFeedHUD.NewsFeedInstance.HideFeed(NewsFeedHUD.ReasonOnHide.Break);});
 			Debug.Log("FEED::FOCUS");
 		}
 		else

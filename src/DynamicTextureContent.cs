@@ -43,6 +43,6 @@ public class DynamicTextureContent : MonoBehaviour
 	{
 		// A null or empty link makes a tap do nothing.
 		if (urlLink != null && urlLink != "")
-			GameUtility.OpenURL(urlLink,this.GetType().ToString());
+			G.OpenURL(urlLink,this.GetType().ToString());
 	}
 }

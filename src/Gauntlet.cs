@@ -271,7 +271,7 @@ class Gauntlet : EmuGameBase
 	protected override void TranslateSoundEvent(int soundEvent, out int id, out EmuGameBase.AudioAction code)
 	{
 		id = -1;
-		code = EmuGameBase.AudioAction.NONE;
+		code = EmuGameBase.AudioAction.Ignore;
 	}
 
 	private void PlayNextSound()

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Playnomics;
-using Prime31;
 
 /// <summary>
 /// Gauntlet variant that reuses all of the base wrapper and supplies its own OnDestroy.

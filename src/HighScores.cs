@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Runtime.InteropServices;
 
-using Playnomics;
 
 public class HighScores
 {
@@ -15,6 +14,7 @@ public class HighScores
         /// </summary>
         public string Initials
         {
+            get { return mInitials; }
             set 
             { 
                 mInitials = value.Substring(0, System.Math.Min(value.Length, 3));
@@ -23,6 +23,7 @@ public class HighScores
 
         public string PlayerIdentifier
         {
+            get { return mPlayerIdentifier; }
             set
             {
                 // Cut to at most 64 characters. A null value throws.
@@ -32,6 +33,7 @@ public class HighScores
 
         public uint Score
         {
+            get { return mScore; }
             set
             {
                 // only 24 bits

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Playnomics;
 
 class Joust : EmuGameBase
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
 
-using Playnomics;
 
 public class Narc : EmuGameBase
 {
@@ -190,7 +189,7 @@ public class Narc : EmuGameBase
     protected override void TranslateSoundEvent(int soundEvent, out int id, out EmuGameBase.AudioAction code)
     {
         id = -1;
-        code = EmuGameBase.AudioAction.NONE;
+        code = EmuGameBase.AudioAction.Ignore;
     }
     public override void HideControls(bool hideControls)
     {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using com.pelterel;
-using com.pelterel.audio;
-using com.pelterel.managers;
 
 /// <summary>
 /// Pool table mini-game built on InspectableMiniGame, with shot force, pockets, sounds and camera

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Playnomics;
 
 /// <summary>
 /// R.B. Tapper wrapper, encapsulates the interface to the raw C emulation (MAME) and
@@ -189,6 +188,6 @@ public class RBTapper : EmuGameBase
 	                                            out AudioAction code)
 	{
 		id = -1;
-		code = AudioAction.NONE;
+		code = AudioAction.Ignore;
 	}
 }

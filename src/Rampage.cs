@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
-using Playnomics;
 
 /// <summary>
 /// Rampage wrapper, encapsulates the interface to the raw C emulation (MAME) and

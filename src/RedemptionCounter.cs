@@ -1,9 +1,6 @@
 using UnityEngine;
 
-using com.pelterel;
 
-using com.pelterel.audio;
-using com.pelterel.managers;
 
 /// <summary>
 /// An inspectable prize counter that overrides only the enter and exit inspection hooks.

@@ -10,6 +10,10 @@ public class SpriteFlicker : MonoBehaviour {
 	private float recoverTime;
 	// Use this for initialization
 	void Awake () {
+		// Without a recover time the first due flicker would be restored before it shows.
+		timer = 0.0f;
+		timerNextFlicker = 1.0f + Random.Range(0,5);
+		recoverTime = flickerAlpha ? 0.02f : 0.0275f;
 	}
 	
 	private void Flicker() {

@@ -200,11 +200,11 @@ internal class SpyHunter : EmuGameBase
     // Token: 0x06000C9F RID: 3231 RVA: 0x00065C53 File Offset: 0x00063E53
     protected override void TranslateSoundEvent(int soundEvent, out int id, out EmuGameBase.AudioAction code)
     {
-        // Both out parameters must be assigned before return; Invalid with id 0 marks every event
+        // Both out parameters must be assigned before return; Ignore with id 0 marks every event
         // as having no sound to play, so no audio action is taken.
         id = 0;
-        // Callers should check for Invalid before using id, since 0 here carries no sound meaning.
-        code = EmuGameBase.AudioAction.Invalid;
+        // Callers should check for Ignore before using id, since 0 here carries no sound meaning.
+        code = EmuGameBase.AudioAction.Ignore;
     }
 
     // Token: 0x06000CA0 RID: 3232 RVA: 0x00065C5D File Offset: 0x00063E5D

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AvatarDescriptorScript : MonoBehaviour
+{
+	public string assetName;
+}

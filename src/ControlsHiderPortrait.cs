@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ControlsHiderPortrait : MonoBehaviour
+{
+	public void HideRemoteControlButtons(bool hide)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HideMachineControls : MonoBehaviour
+{
+	public void HideRemoteControlButtons(bool hide)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Reads the on-screen joystick for the emulators.
+/// </summary>
+public class JoystickInterface
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LookAtFirstPersonController : MonoBehaviour
+{
+	public void FindLookAtPoint()
+	{
+	}
+}

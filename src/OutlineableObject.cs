@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OutlineableObject : MonoBehaviour
+{
+	public void DeactivateOutline()
+	{
+	}
+}

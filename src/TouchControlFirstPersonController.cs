@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TouchControlFirstPersonController : MonoBehaviour
+{
+	public void DisableTouchControl()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIControlKeyboard : MonoBehaviour
+{
+	public void TakeFocus()
+	{
+	}
+}

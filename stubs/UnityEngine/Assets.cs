@@ -1,0 +1,177 @@
+// Stand-in for the Unity engine (UnityEngine): assets, renderers, audio, cameras, animation, plain
+// physics and the WWW download. Textures have a size and no pixels; audio records what it plays.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        static int sNextId = 1;
+        readonly int mId = sNextId++;
+
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        public int GetNativeTextureID() { return mId; }
+
+        public bool LoadImage(byte[] data)
+        {
+            // PNG: width and height sit big-endian at bytes 16 and 20 of the IHDR chunk.
+            if (data == null || data.Length < 24 || data[1] != 'P') return false;
+            width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+            height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+            return true;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; private set; }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture { get; set; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public Material material { get; set; } = new Material();
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        float mStartTime;
+        bool mPlaying, mPaused;
+
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+
+        public bool isPlaying
+        {
+            get { return mPlaying && !mPaused && clip != null && (loop || Time.time - mStartTime < clip.length); }
+        }
+
+        public void Play()
+        {
+            if (clip == null) return;
+            mPlaying = true;
+            mPaused = false;
+            mStartTime = Time.time;
+            Debug.Log("Audio: " + gameObject.name + " plays " + clip.name + (loop ? " (loop)" : ""));
+        }
+
+        public void Stop() { mPlaying = false; }
+        public void Pause() { mPaused = true; }
+        public void UnPause() { mPaused = false; }
+
+        public void PlayOneShot(AudioClip oneShot)
+        {
+            if (oneShot != null) Debug.Log("Audio: " + gameObject.name + " plays " + oneShot.name);
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        public float orthographicSize { get; set; } = 5f;
+    }
+
+    public class Animation : Behaviour { }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+
+        /// <summary>No collision geometry: a ray hits a collider that lies on it within the distance.</summary>
+        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        {
+            Vector3 to = transform.position - ray.origin;
+            float along = to.x * ray.direction.x + to.y * ray.direction.y + to.z * ray.direction.z;
+            hit = new RaycastHit { collider = this, distance = along, point = ray.GetPoint(along) };
+            return along >= 0 && along <= maxDistance && (hit.point - transform.position).magnitude <= 0.5f;
+        }
+    }
+
+    public class Collision
+    {
+        public Collision(GameObject other) { gameObject = other; }
+        public GameObject gameObject { get; private set; }
+        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+    }
+
+    public class Rigidbody : Component
+    {
+        Vector3 mForce;
+        public Vector3 velocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+
+        public void AddForce(Vector3 force) { mForce = mForce + force; }
+
+        internal void Step(float dt)
+        {
+            if (isKinematic) { mForce = Vector3.zero; return; }
+            velocity = velocity + (mForce / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            mForce = Vector3.zero;
+            transform.position = transform.position + velocity * dt;
+        }
+    }
+
+    /// <summary>An http download from the given url, finished in the background; a coroutine waits for it.</summary>
+    public class WWW
+    {
+        static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly Task<byte[]> mTask;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            mTask = sClient.GetByteArrayAsync(url);
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return mTask.IsCompleted; } }
+        public string error { get { return mTask.IsFaulted ? mTask.Exception.InnerException.Message : null; } }
+        public byte[] bytes { get { return mTask.IsCompletedSuccessfully ? mTask.Result : new byte[0]; } }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D t = new Texture2D(2, 2);
+                t.LoadImage(bytes);
+                t.name = System.IO.Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath);
+                return t;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,1 @@
+/* Stand-in for the native arcade cores (the "__Internal" library). */

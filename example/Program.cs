@@ -84,5 +84,15 @@ static class Scenes
     public static void Build(string name)
     {
         Debug.Log("Scene " + name + " loaded");
+        if (G.GetCoreGameDef(name) != null) BuildGame();
+    }
+
+    // A game scene: its camera, cabinet art, the scene controller and the Game Center handler.
+    static void BuildGame()
+    {
+        new GameObject("Main Camera").AddComponent<Camera>();
+        new GameObject("Cabinet").AddComponent<MeshRenderer>();
+        new GameObject("GameSceneController").AddComponent<GameSceneController>();
+        new GameObject("GameCenter").AddComponent<GameCenterHandler>();
     }
 }

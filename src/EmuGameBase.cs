@@ -103,18 +103,50 @@ public class EmuGameBase : MonoBehaviour
     // Utility function to unpack radix50 encoded sequences
     protected void UnpackRadix50(char[] outThreeChar, byte[] packedData, long dataIndex, char[] charSet)
     {
+        int value = packedData[dataIndex] | (packedData[dataIndex + 1] << 8);
+        outThreeChar[2] = charSet[value % 40 % charSet.Length];
+        outThreeChar[1] = charSet[value / 40 % 40 % charSet.Length];
+        outThreeChar[0] = charSet[value / 1600 % charSet.Length];
     }
 
     // Utility function to pack three chars into radix50 a 16-bit field
+    // A character outside the charset packs as the charset's first character.
     protected void PackRadix50(byte[] outData, char[] threeChar, char[] charSet)
     {
+        int value = 0;
+        for (int i = 0; i < 3; i++)
+            value = value * 40 + Math.Max(0, Array.IndexOf(charSet, i < threeChar.Length ? threeChar[i] : charSet[0]));
+        outData[0] = (byte)(value & 0xff);
+        outData[1] = (byte)(value >> 8);
     }
     #endregion
 
     #region High Score Support
     // these functions are implemented per game, common logic is in the base class
+    protected string HighScoreFilePath
+    {
+        get { return Path.Combine(Application.persistentDataPath, GameName + ".hs"); }
+    }
+
     protected void InitializeHighScoreTable()
     {
+        if (File.Exists(HighScoreFilePath))
+        {
+            Debug.Log("High scores read from " + HighScoreFilePath);
+            SetHighScoreTable(File.ReadAllBytes(HighScoreFilePath));
+        }
+        else
+            SetDefaultHighScoreTable();
+        WriteHighScoresTableToROM(mHighScoreTableCache);
+    }
+
+    // The game's table bytes, each entry written in its own format.
+    protected byte[] BuildHighScoreTable(HighScores.HighScoreEntry[] table)
+    {
+        byte[] hstable = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+        for (int i = 0; i < table.Length && i < mNumHighScoreEntries; i++)
+            WriteEntryToTable(table[i], i, hstable);
+        return hstable;
     }
     protected virtual void SetDefaultHighScoreTable()
     {
@@ -132,94 +164,140 @@ public class EmuGameBase : MonoBehaviour
 
     protected virtual void SaveHighScoreTableToFile(HighScores.HighScoreEntry[] table)
     {
+        G.SaveFile(HighScoreFilePath, BuildHighScoreTable(table));
     }
 
     public virtual void SaveHighScores()
     {
+        if (mHighScoreTableCache != null)
+            SaveHighScoreTableToFile(mHighScoreTableCache);
     }
 
     protected virtual void ReportSessionScore(int score)
     {
+        Debug.Log(GameName + " session score: " + score);
+        if (GameCenterHandler.Instance != null)
+            GameCenterHandler.Instance.SubmitScore(score, GameName);
     }
     #endregion
 
     #region Selectables
-    public int SelectedCharacter
-    {
-        set {}
-    }
+    public int SelectedCharacter { get; set; }
     #endregion
 
-    public bool UsingAccelerometerScheme
-    {
-        set {}
-    }
+    public bool UsingAccelerometerScheme { get; set; }
 
     #region UI Button support
     protected void ButtonPauseDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
+            ButtonPauseICade();
     }
 
     protected void ButtonPauseICade()
     {
+        if (mPaused)
+            Unpause();
+        else
+            Pause();
     }
 
     public void Pause()
     {
+        PauseEmulator(true);
     }
 
     public void Unpause()
     {
+        PauseEmulator(false);
     }
 
     protected void ButtonAddCoinDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            ButtonAddCoinICade();
     }
 
     protected void ButtonAddCoinICade()
     {
+        AddCoin();
     }
 
     protected void ButtonToggleOrientationDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+            return;
+        Screen.orientation = Screen.orientation == ScreenOrientation.Portrait ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
+        Observer.FireEvent("OrientationChange", Screen.orientation);
     }
     #endregion
 
     void Awake()
     {
+        InitializeGameSettings();
+        InitializeFPS();
+        mGameScreen = new Texture2D(TEXTURE_WIDTH, TEXTURE_HEIGHT);
+        mEmuSoundEvents = new Int32[mMaxSoundEvents];
+        iCade = new iCadeController();
+        firstAddCoin = true;
     }
 
     // Use this for initialization
     void Start ()
     {
+        InitializeAudio();
+        InitializeControlScheme();
+        InitializeInput();
+        if (mInitialized)
+            InitializeHighScoreTable();
     }
 
     protected void OnDestroy()
     {
+        SaveHighScores();
+        if (mSoundTracker != null)
+            mSoundTracker.Reset();
+        mInitialized = false;
     }
 
 	// player logged in/out
 	void OnEnable()
 	{
+		GameCenter.playerAuthenticatedEvent += PlayerAuthenticated;
+		GameCenter.playerLoggedOutEvent += PlayedLoggedOut;
 	}
 	void OnDisable()
 	{
+		GameCenter.playerAuthenticatedEvent -= PlayerAuthenticated;
+		GameCenter.playerLoggedOutEvent -= PlayedLoggedOut;
 	}
 	void PlayerAuthenticated()
 	{
+		Debug.Log(GameName + ": player signed in");
 	}
 	
 	void PlayedLoggedOut()
 	{
+		Debug.Log(GameName + ": player signed out");
 	}
     
     private void PauseEmulator(bool pause)
     {
+        mPaused = pause;
+        if (mSoundTracker != null)
+            mSoundTracker.Pause(pause);
+        Debug.Log(GameName + (pause ? " paused" : " resumed"));
     }
 
     #region Update for Emulation
     void FixedUpdate()
     {
+        if (!mInitialized || mPaused)
+            return;
+        UpdateInput();
+        UpdateEmulator();
+        UpdateAudio();
+        Render();
     }
 
     #endregion
@@ -233,10 +311,48 @@ public class EmuGameBase : MonoBehaviour
 
     public virtual void HideControls(bool hideControls)
     {
+        mControlsAreHidden = hideControls;
+        if (mCurrentControlPanel != null)
+            mCurrentControlPanel.SetActive(!hideControls);
     }
 
+    // Plays the core's sound events of this frame, up to the first 0.
     public void PlayAudio()
     {
+        for (int i = 0; i < mMaxSoundEvents && mEmuSoundEvents[i] != 0; i++)
+        {
+            int id;
+            AudioAction code;
+            TranslateSoundEvent(mEmuSoundEvents[i], out id, out code);
+            switch (code)
+            {
+                case AudioAction.Play:
+                case AudioAction.PlayRepeatable:
+                case AudioAction.Talk:
+                    mSoundTracker.Play(id, SoundClip(id), false);
+                    break;
+                case AudioAction.Loop:
+                case AudioAction.StreamLoop:
+                    mSoundTracker.Play(id, SoundClip(id), true);
+                    break;
+                case AudioAction.Kill:
+                case AudioAction.KillNow:
+                    mSoundTracker.Kill(id);
+                    break;
+            }
+        }
+    }
+
+    // The clip of a sound id from Resources/GameName/id; a blank placeholder where there is none.
+    protected AudioClip SoundClip(int id)
+    {
+        AudioClip clip = Resources.Load(GameName + "/" + id, typeof(AudioClip)) as AudioClip;
+        if (clip == null)
+        {
+            clip = new AudioClip();
+            clip.name = GameName + " sound " + id;
+        }
+        return clip;
     }
 
     #region sound
@@ -280,29 +396,55 @@ public class EmuGameBase : MonoBehaviour
 
     private void InitializeAudio()
     {
+        mSoundTracker = new SoundTracker();
+        InitializeSounds();
     }
 
     #endregion
 
+    // Finds the panel's button by name (a blank one where the panel has none) and connects it.
     public void ReConnectButton(string name, EZInputDelegate del, ref UIButton button)
     {
+        Transform child = mCurrentControlPanel.transform.Find(name);
+        if (child == null)
+        {
+            child = new GameObject(name).transform;
+            child.parent = mCurrentControlPanel.transform;
+        }
+        button = child.GetComponent<UIButton>() ?? child.gameObject.AddComponent<UIButton>();
+        button.SetInputDelegate(del);
     }
 
 	public void UpdateControls(GameObject newControls)
 	{
+		mCurrentControlPanel = newControls;
+		ConnectControls();
+		HideControls(mControlsAreHidden);
 	}
 
 	public void ChangeControlSchemes(int newSchemeIndex)
 	{
+		GameObject[] schemes = Screen.width > 1024 ? CtlSchemesPad : CtlSchemesPhone;
+		CurrentControlScheme = newSchemeIndex;
+		if (mCurrentControlPanel != null)
+			Destroy(mCurrentControlPanel);
+		GameObject panel = schemes != null && newSchemeIndex < schemes.Length && schemes[newSchemeIndex] != null
+			? (GameObject)Instantiate(schemes[newSchemeIndex]) : new GameObject("ControlPanel");
+		UpdateControls(panel);
 	}
 
 	public virtual void ConnectControls()
 	{
+		UIButton button = null;
+		ReConnectButton("ButtonPause", ButtonPauseDelegate, ref button);
+		ReConnectButton("ButtonAddCoin", ButtonAddCoinDelegate, ref button);
+		ReConnectButton("ButtonOrientation", ButtonToggleOrientationDelegate, ref button);
 	}
 	
 	#region initialization
 	void InitializeGameSettings()
 	{
+		LoadGameSettings();
 	}
 
 	public virtual void InitializeInput()
@@ -323,27 +465,67 @@ public class EmuGameBase : MonoBehaviour
 	    AudioSource[] mAudioChannels;
 	    Dictionary<int, AudioSource> mActiveTracks;
 
+	    const int kChannels = 8;
+
 	    public SoundTracker() 
 	    {
+	        mSoundBank = new Dictionary<int, Sound>();
+	        mActiveTracks = new Dictionary<int, AudioSource>();
+	        mAudioChannels = new AudioSource[kChannels];
+	        GameObject channels = new GameObject("AudioChannels");
+	        for (int i = 0; i < kChannels; i++)
+	            mAudioChannels[i] = channels.AddComponent<AudioSource>();
+	    }
+
+	    public bool IsPlaying(int id)
+	    {
+	        AudioSource channel;
+	        return mActiveTracks.TryGetValue(id, out channel) && channel.isPlaying;
 	    }
 
 	    #region Update Methods
 	    public void Kill(int id)
 	    {
+	        AudioSource channel;
+	        if (!mActiveTracks.TryGetValue(id, out channel))
+	            return;
+	        channel.Stop();
+	        mActiveTracks.Remove(id);
 	    }
 	    #endregion
 	    #region Action Trigger Methods
+	    // Plays on a free channel, or on the first one when all are busy.
 	    public void Play(int id, AudioClip clip, bool loop)
 	    {
+	        Kill(id);
+	        AudioSource channel = Array.Find(mAudioChannels, c => !c.isPlaying) ?? mAudioChannels[0];
+	        foreach (var track in new List<KeyValuePair<int, AudioSource>>(mActiveTracks))
+	            if (track.Value == channel)
+	                mActiveTracks.Remove(track.Key);
+	        mSoundBank[id] = new Sound(clip, loop ? AudioAction.Loop : AudioAction.Play);
+	        channel.clip = clip;
+	        channel.loop = loop;
+	        channel.Play();
+	        mActiveTracks[id] = channel;
 	    }
 	    #endregion
 	    #region Public Methods
 	    public void Reset()
 	    {
+	        foreach (AudioSource channel in mAudioChannels)
+	            channel.Stop();
+	        mActiveTracks.Clear();
 	    }
 
 	    public void Pause(bool pause)
 	    {
+	        foreach (AudioSource channel in mAudioChannels)
+	        {
+	            if (pause)
+	                channel.Pause();
+	            else
+	                channel.UnPause();
+	        }
 	    }
 	    #endregion
     }
@@ -363,11 +545,23 @@ public class EmuGameBase : MonoBehaviour
     #region initializeControlScheme
     public void InitializeControlScheme()
     {
+        ChangeControlSchemes(PlayerPrefs.GetInt(GameName + "ControlScheme", CurrentControlScheme));
     }
     #endregion
 
     public virtual void InitializeFPS()
     {
+        targetFPS = G.targetFPS;
+    }
+
+    // Reads a ROM file from streamingAssetsPath/GameName/; null (and a log line) where it is missing.
+    protected byte[] LoadRom(string fileName)
+    {
+        string path = Path.Combine(Application.streamingAssetsPath, GameName, fileName);
+        if (File.Exists(path))
+            return File.ReadAllBytes(path);
+        Debug.LogError(GameName + ": ROM file missing: " + path);
+        return null;
     }
 
     public virtual void UpdateInput()
@@ -386,8 +580,21 @@ public class EmuGameBase : MonoBehaviour
     {
     }
 
+	// The first coin fades the cabinet art out: a 5 s delay, then a 1 s fade, after which it is gone.
 	public virtual void AddCoin()
 	{
+		if (!firstAddCoin)
+			return;
+		firstAddCoin = false;
+		if (Screen.width > Screen.height ? fadeCadeLandscape : fadeCadePortrait)
+			Invoke("FadeCabinet", fadeCadeDelayTime + fadeCadeTime);
+	}
+
+	void FadeCabinet()
+	{
+		GameObject cabinet = GameObject.Find("Cabinet");
+		if (cabinet != null)
+			cabinet.SetActive(false);
 	}
 
 	public virtual void PressStart()

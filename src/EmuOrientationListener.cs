@@ -17,34 +17,50 @@ public class EmuOrientationListener : MonoBehaviour
 
     private void Start()
     {
+        mEmuGameBase = GetComponent<EmuGameBase>();
+        CreateScreenDriver();
+        SetupCamera();
    	}
 
+    // The device's screen driver prefab, or a blank placeholder where the scene has none.
     private void CreateScreenDriver()
     {
+        GameObject prefab = Screen.width > 1024 ? mEmuGameBase.ScreenDriverPad : mEmuGameBase.ScreenDriverPhone;
+        GameObject driver = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject("ScreenDriver");
+        mScreenDriver = driver.GetComponent<ScreenDriver>() ?? driver.AddComponent<ScreenDriver>();
     }
 
     // Register our onOrientationChanged function
     private void OnEnable()
     {
+        Observer.RegisterEvent("OrientationChange", OrientationChange, this);
     }
 
     // De-register our onOrientationChanged function
     private void OnDisable()
     {
+        Observer.RemoveEvent("OrientationChange", OrientationChange, this);
     }
     
     private void SetupCamera()
     {
+        UpdateCamera(Screen.orientation != ScreenOrientation.Portrait);
     }
     #endregion
 
     #region Orientation changes
     private void OrientationChange(ScreenOrientation newOrientation)
     {
+        UpdateCamera(newOrientation != ScreenOrientation.Portrait);
+        UpdateControlsFromOrientation();
     }
     #region camera updates
     private void UpdateCamera(bool isLandscape)
     {
+        GameObject cameraObject = GameObject.Find("Main Camera");
+        Camera sceneCamera = cameraObject == null ? null : cameraObject.GetComponent<Camera>();
+        if (sceneCamera != null)
+            sceneCamera.orthographicSize = isLandscape ? defaultCameraOrthoSize : iPhoneWidePortraitOrthoSize;
     }
     #endregion
 
@@ -57,5 +73,6 @@ public class EmuOrientationListener : MonoBehaviour
     // called from ScreenDriver.cs
     public void UpdateControlsFromOrientation()
     {
+        mEmuGameBase.ChangeControlSchemes(mEmuGameBase.CurrentControlScheme);
     }
 }

@@ -17,6 +17,12 @@ public class GameCenterHandler : MonoBehaviour
 
 	private static GameCenterHandler msInstance = null;
 
+	// The handler the games report to.
+	public static GameCenterHandler Instance
+	{
+		get { return msInstance; }
+	}
+
 	private void Awake()
 	{
 		if (msInstance != null)
@@ -25,6 +31,17 @@ public class GameCenterHandler : MonoBehaviour
 			return;
 		}
 		msInstance = this;
+
+		this.mCachedScores = new Dictionary<string, long>();
+		this.mCachedAchievements = new Dictionary<string, float>();
+		this.LoadAllScoresAndAchievements();
+	}
+
+	// Starts the authentication process.
+	private void Start()
+	{
+		if (GameCenterBinding.isPlayerAuthenticated() == false)
+			GameCenterBinding.authenticateLocalPlayer();
 	}
     #region Unity Lifecycle
     void OnEnable()
@@ -125,6 +142,7 @@ public class GameCenterHandler : MonoBehaviour
         // Create scores and achievment caches
         this.mCachedScores = new Dictionary<string, long>();
         this.mCachedAchievements = new Dictionary<string, float>();
+        this.LoadAllScoresAndAchievements();
 
         // Load player data
         GameCenterBinding.loadPlayerData();
@@ -282,6 +300,16 @@ public class GameCenterHandler : MonoBehaviour
         return;
 #endif
 
+        // Signed out: the best score is kept and saved, and submitted once the player signs in.
+        if (GameCenterBinding.isPlayerAuthenticated() == false)
+        {
+            long cached;
+            if (this.mCachedScores.TryGetValue(category, out cached) == false || cached < score)
+                this.mCachedScores[category] = score;
+            this.SaveAllScoresAndAchievements();
+            return;
+        }
+
         GameCenterBinding.reportScore(score, category);
 
         this.SubmitCachedScores();
@@ -362,6 +390,8 @@ public class GameCenterHandler : MonoBehaviour
     // Utility methods
     public void LoadAllHighScores()
     {
+        foreach (string gameName in G.GameNames())
+            this.LoadGameCenterScore(gameName);
     }
 
 	/// <summary>

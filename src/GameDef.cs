@@ -76,7 +76,39 @@ public static class G
     private const string NewsFeedUrlPaid = "http://www.content-host.example/newsfeed.xml";
     private const string NewsFeedUrlFree = "http://www.content-host.example/newsfeedfree.xml";
 
-    private static CoreGameDef[] coreGameDefs;
+    private static CoreGameDef[] coreGameDefs =
+    {
+        new CoreGameDef(true, false, typeof(Joust), "Joust", "Joust", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(Defender), "Defender", "Defender", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(Gauntlet), "Gauntlet", "Gauntlet", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(Gauntlet2), "Gauntlet2", "Gauntlet II", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(SpyHunter), "SpyHunter", "Spy Hunter", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(APB), "APB", "APB", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(ArchRivals), "ArchRivals", "Arch Rivals", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(Narc), "Narc", "NARC", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(Rampage), "Rampage", "Rampage", genericNotificationSound, null, null),
+        new CoreGameDef(true, false, typeof(RBTapper), "RBTapper", "Tapper", genericNotificationSound, null, null),
+    };
+
+    // The definition of the game whose scene is named so; null where no game has that scene.
+    public static CoreGameDef? GetCoreGameDef(string sceneName)
+    {
+        foreach (CoreGameDef def in coreGameDefs)
+            if (def.sceneName == sceneName)
+                return def;
+        return null;
+    }
+
+    // Each game's GameName, as its emulator's constructor sets it.
+    public static System.Collections.Generic.IEnumerable<string> GameNames()
+    {
+        foreach (CoreGameDef def in coreGameDefs)
+        {
+            string gameName = ((EmuGameBase)Activator.CreateInstance(def.emulatorType)).GameName;
+            if (gameName != null)
+                yield return gameName;
+        }
+    }
     
     public const string MoreWbDefaultUrlLink = "http://m.landing.example/iphone/iphone_landing2.ftl";
 

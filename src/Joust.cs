@@ -28,6 +28,14 @@ class Joust : EmuGameBase
     /// equal.
     /// </summary>
     const int sessionAddress = 41104; // 0xa090
+    /// <summary>
+    /// The session's score, 4 bytes little-endian.
+    /// </summary>
+    const int scoreAddress = 41108; // 0xa094
+    /// <summary>
+    /// Coin and start are pressed for one frame only.
+    /// </summary>
+    const uint kJoustControlClearFlag = kJoustControlCoin | kJoustControlStart1 | kJoustControlStart2;
     #endregion Constants
 
     #region Member Variables
@@ -38,6 +46,17 @@ class Joust : EmuGameBase
     char[] joustLetters = new char[] { 'j', 'o', 'u', 's', 't' };
     int lastSession = 0;
     #endregion Member Variables
+
+    public Joust()
+    {
+        GameName = "joust";
+        // Ten entries of radix-50 initials (2 bytes) and a 24-bit score.
+        kHighScoreEntrySize = 5;
+        mNumHighScoreEntries = 10;
+        radix50CharSet = " ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789.-?".ToCharArray();
+        mDefaultInitials = new string[] { "JRN", "SLT", "PGD", "CWK", "MRS", "KFL", "JHW", "VBW", "WGL", "LJR" };
+        mControlClearFlags = kJoustControlClearFlag;
+    }
 
     #region DLL imports
     /// <summary>
@@ -96,12 +115,26 @@ class Joust : EmuGameBase
     #region Controls
     void UpdateJoystick()
     {
+        if (mJoystick.position.x < -0.5f)
+            mControlFlags |= kJoustControlJoyLeft1;
+        else if (mJoystick.position.x > 0.5f)
+            mControlFlags |= kJoustControlJoyRight1;
     }
     void Button1Delegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mControlFlags |= kJoustControlFire1;
+        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
+            mControlFlags &= ~kJoustControlFire1;
     }
     void UpdateICadeJoystick()
     {
+        if (iCade.GetKey('a'))
+            mControlFlags |= kJoustControlJoyLeft1;
+        if (iCade.GetKey('d'))
+            mControlFlags |= kJoustControlJoyRight1;
+        if (iCade.GetKey('y'))
+            mControlFlags |= kJoustControlFire1;
     }
     #endregion Controls
 
@@ -109,20 +142,56 @@ class Joust : EmuGameBase
 
     void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        Joust_Dispose();
+        base.OnDestroy();
     }
     #endregion Unity overrides
 
     public override void SetHighScoreTable(byte[] table)
     {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        char[] initials = new char[3];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            int at = i * (int)kHighScoreEntrySize;
+            UnpackRadix50(initials, table, at, radix50CharSet);
+            mHighScoreTableCache[i].Initials = new string(initials);
+            mHighScoreTableCache[i].Score = (uint)(table[at + 2] | table[at + 3] << 8 | table[at + 4] << 16);
+        }
     }
     protected override void SetDefaultHighScoreTable()
     {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            mHighScoreTableCache[i].Initials = mDefaultInitials[i];
+            mHighScoreTableCache[i].Score = (uint)(20000 - i * 1500);
+        }
     }
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
+        int at = index * (int)kHighScoreEntrySize;
+        byte[] packed = new byte[2];
+        PackRadix50(packed, (entry.Initials ?? "").PadRight(3).ToCharArray(), radix50CharSet);
+        hstable[at] = packed[0];
+        hstable[at + 1] = packed[1];
+        hstable[at + 2] = (byte)entry.Score;
+        hstable[at + 3] = (byte)(entry.Score >> 8);
+        hstable[at + 4] = (byte)(entry.Score >> 16);
     }
     protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
     {
+        Joust_SetHighScoreTable(BuildHighScoreTable(table));
+    }
+
+    // The core's table read back into the cache.
+    void ReadHighScoreTable()
+    {
+        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+        Joust_GetHighScoreTable(table);
+        SetHighScoreTable(table);
     }
 
     private void UploadHighScoresToGameCenter()
@@ -131,43 +200,89 @@ class Joust : EmuGameBase
 
     public override void InitializeSounds()
     {
+        NeedsSound = true;
     }
 
+    // Starts the core with its ROM files; a missing file leaves the game not started.
     public override void InitializeInput()
     {
+        byte[] baseRom = LoadRom("base.rom");
+        byte[] bankRom = LoadRom("bank.rom");
+        if (baseRom == null || bankRom == null)
+        {
+            Debug.LogError("Joust not started");
+            return;
+        }
+        mInitialized = Joust_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && Joust_InitializeMem() && Joust_InitializeCPU()
+            && Joust_InitializeBaseRom(baseRom, baseRom.Length) && Joust_InitializeBankRom(bankRom, bankRom.Length);
+        if (!mInitialized)
+            return;
+        Joust_SkipStartup();
+        Debug.Log("Joust core started");
     }
     public override void UpdateInput()
     {
+        mControlFlags &= ~(kJoustControlJoyLeft1 | kJoustControlJoyRight1);
+        UpdateJoystick();
+        UpdateICadeJoystick();
+        Joust_UpdateControls(0, mControlFlags);
+        mControlFlags &= ~mControlClearFlags;
     }
 
     public override void UpdateEmulator()
     {
+        Joust_RunForOneFrame();
+        CheckSession();
     }
 
     public override void UpdateAudio()
     {
+        Joust_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+        PlayAudio();
     }
     public override void Render()
     {
+        Joust_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
     }
     void CheckSession()
     {
+        int session = Joust_ReadMem8(sessionAddress);
+        if (session == 1 && lastSession == 0)
+            Debug.Log("Joust session started");
+        else if (session == 0 && lastSession == 1)
+        {
+            int score = Joust_ReadMem8(scoreAddress) | Joust_ReadMem8(scoreAddress + 1) << 8
+                | Joust_ReadMem8(scoreAddress + 2) << 16 | Joust_ReadMem8(scoreAddress + 3) << 24;
+            Debug.Log("Joust session ended");
+            ReportScore(score);
+            ReadHighScoreTable();
+            SaveHighScores();
+        }
+        lastSession = session;
     }
 
     void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 
     public override void HideControls(bool hideControls)
     {
+        base.HideControls(hideControls);
     }
     public override void ConnectControls()
     {
+        base.ConnectControls();
+        UIButton button = null;
+        ReConnectButton("Button1", Button1Delegate, ref button);
     }
     public override void AddCoin()
     {
+        Joust_AddCoin(0);
+        base.AddCoin();
     }
     public override void PressStart()
     {
+        Joust_PressStart(0);
     }
 }

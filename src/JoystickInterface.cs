@@ -5,4 +5,10 @@ using UnityEngine;
 /// </summary>
 public class JoystickInterface
 {
+	private Joystick mJoystick = new Joystick();
+
+	public Vector3 position
+	{
+		get { return mJoystick.position; }
+	}
 }

@@ -5,15 +5,16 @@ using UnityEngine;
 
 public class Joystick
 {
-    /// <summary>The stick's position, each axis from -1 to 1.</summary>
-    public Vector3 position;
-
+    /// <summary>Where the host holds the on-screen stick, each axis from -1 to 1.</summary>
     public static Vector3 hostPosition;
 
-    public Joystick() { }
+    public Vector3 position { get { return hostPosition; } }
 }
 
 public class iCadeController
 {
-    public static readonly HashSet<string> keysDown = new HashSet<string>();
+    /// <summary>The iCade keys the host holds down.</summary>
+    public static readonly HashSet<char> keysDown = new HashSet<char>();
+
+    public bool GetKey(char key) { return keysDown.Contains(key); }
 }

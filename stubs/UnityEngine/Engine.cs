@@ -55,8 +55,9 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
-            foreach (Behaviour b in Live().Where(b => !b.started).ToList())
-                if (!b.destroyed && !b.started) { b.started = true; b.Message("Start"); }
+            for (List<Behaviour> fresh; (fresh = Live().Where(b => !b.started).ToList()).Count > 0;)
+                foreach (Behaviour b in fresh)
+                    if (!b.destroyed && !b.started) { b.started = true; b.Message("Start"); }
             foreach (Behaviour b in Live().ToList()) if (!b.destroyed) b.Message("FixedUpdate");
             foreach (Rigidbody body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
                 body.Step(Time.fixedDeltaTime);

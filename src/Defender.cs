@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using UnityEngine;
 
 public class Defender : EmuGameBase
 {
@@ -24,6 +25,10 @@ public class Defender : EmuGameBase
     const float deadspace = 0.5f;
     const int sessionAddress = 0xA184;
     const int explosionTimer = 0xA001;
+    /// <summary>
+    /// The session's score, 4 bytes little-endian.
+    /// </summary>
+    const int scoreAddress = 0xA188;
 
     // Defender Specific
     Joystick mJoystick;
@@ -78,111 +83,224 @@ public class Defender : EmuGameBase
     /// </summary>
     public static event DefenderPlayerDiedHandler PlayerDied;
 
+    public Defender()
+    {
+        GameName = "defender";
+        // Eight entries of three ASCII initials and a 24-bit score.
+        kHighScoreEntrySize = 6;
+        mNumHighScoreEntries = 8;
+        mDefaultInitials = new string[] { "DRJ", "SAM", "LED", "PGD", "CRB", "MRS", "SSR", "TMH" };
+        mControlClearFlags = kDefenderControlClearFlag;
+    }
+
     private void UpdateJoystick()
     {
+        ProcessJoystickXAxis();
+        ProcessJoystickYAxis();
     }
 
 
+    // The ship faces the way the stick points: pushing against it reverses.
     private void ProcessJoystickXAxis()
     {
+        if (mJoystick.position.x < -deadspace || mJoystick.position.x > deadspace)
+            mControlFlags |= kDefenderControlThrust;
     }
 
     private void ProcessJoystickYAxis()
     {
+        if (mJoystick.position.y > deadspace)
+            mControlFlags |= kDefenderControlJoyUp;
+        else if (mJoystick.position.y < -deadspace)
+            mControlFlags |= kDefenderControlJoyDown;
     }
 
 
     private void Button1Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kDefenderControlFire);
     }
 
     private void Button2Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kDefenderControlThrust);
     }
 
     private void Button3Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kDefenderControlSmartBomb);
     }
 
     private void Button4Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kDefenderControlHyperspace);
     }
 
     private void Button5Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kDefenderControlReverse);
     }
 
     private void UpdateICadeJoystick()
     {
+        if (iCade.GetKey('w'))
+            mControlFlags |= kDefenderControlJoyUp;
+        if (iCade.GetKey('x'))
+            mControlFlags |= kDefenderControlJoyDown;
+        if (iCade.GetKey('y'))
+            mControlFlags |= kDefenderControlFire;
+        if (iCade.GetKey('h'))
+            mControlFlags |= kDefenderControlThrust;
     }
 
     private void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        Defender_Dispose();
+        base.OnDestroy();
     }
 
 
     public override void SetHighScoreTable(byte[] table)
     {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            int at = i * (int)kHighScoreEntrySize;
+            mHighScoreTableCache[i].Initials = System.Text.Encoding.ASCII.GetString(table, at, 3);
+            mHighScoreTableCache[i].Score = (uint)(table[at + 3] | table[at + 4] << 8 | table[at + 5] << 16);
+        }
     }
 
     protected override void SetDefaultHighScoreTable()
     {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            mHighScoreTableCache[i].Initials = mDefaultInitials[i];
+            mHighScoreTableCache[i].Score = (uint)(21270 - i * 2000);
+        }
     }
 
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
+        int at = index * (int)kHighScoreEntrySize;
+        System.Text.Encoding.ASCII.GetBytes((entry.Initials ?? "").PadRight(3), 0, 3, hstable, at);
+        hstable[at + 3] = (byte)entry.Score;
+        hstable[at + 4] = (byte)(entry.Score >> 8);
+        hstable[at + 5] = (byte)(entry.Score >> 16);
+    }
+
+    protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+    {
+        Defender_SetHighScoreTable(BuildHighScoreTable(table));
+    }
+
+    void ReadHighScoreTable()
+    {
+        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+        Defender_GetHighScoreTable(table);
+        SetHighScoreTable(table);
     }
 
     public override void InitializeInput()
     {
+        mJoystick = new Joystick();
+        byte[] baseRom = LoadRom("base.rom");
+        byte[] bankRom = LoadRom("bank.rom");
+        if (baseRom == null || bankRom == null)
+        {
+            Debug.LogError("Defender not started");
+            return;
+        }
+        mInitialized = Defender_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && Defender_InitializeMem() && Defender_InitializeCPU()
+            && Defender_InitializeBaseRom(baseRom, baseRom.Length) && Defender_InitializeBankRom(bankRom, bankRom.Length);
+        if (!mInitialized)
+            return;
+        Defender_SkipStartup();
+        Debug.Log("Defender core started");
     }
 
     public override void InitializeSounds()
     {
+        NeedsSound = true;
     }
 
     public override void UpdateInput()
     {
+        UpdateJoystick();
+        UpdateICadeJoystick();
+        Defender_UpdateControls(0, mControlFlags);
+        mControlFlags &= ~mControlClearFlags;
     }
 
     public override void UpdateEmulator()
     {
+        Defender_RunForOneFrame();
+        CheckSession();
     }
 
     public override void UpdateAudio()
     {
+        Defender_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+        PlayAudio();
     }
 
     public override void Render()
     {
+        Defender_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
     }
 
 
     void CheckSession()
     {
+        bool session = Defender_ReadMem8(sessionAddress) != 0;
+        if (session && !sessionStarted)
+            Debug.Log("Defender session started");
+        else if (!session && sessionStarted)
+        {
+            Debug.Log("Defender session ended");
+            ReportScore(ReadScore(Defender_ReadMem8, scoreAddress));
+            ReadHighScoreTable();
+            SaveHighScores();
+        }
+        sessionStarted = session;
     }
 
     void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 
 
     public override void ConnectControls()
     {
+        base.ConnectControls();
+        UIButton button = null;
+        ReConnectButton("Button1", Button1Delegate, ref button);
+        ReConnectButton("Button2", Button2Delegate, ref button);
+        ReConnectButton("Button3", Button3Delegate, ref button);
+        ReConnectButton("Button4", Button4Delegate, ref button);
+        ReConnectButton("Button5", Button5Delegate, ref button);
     }
 
 
     // Hide / Show Controls
     public override void HideControls(bool hideControls)
     {
+        base.HideControls(hideControls);
     }
 
     public override void AddCoin()
     {
+        Defender_AddCoin(0);
+        base.AddCoin();
     }
 
     public override void PressStart()
     {
+        Defender_PressStart(0);
     }
 
     #region sound method

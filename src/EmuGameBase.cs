@@ -212,6 +212,21 @@ public class EmuGameBase : MonoBehaviour
         PauseEmulator(false);
     }
 
+    // A 4-byte little-endian score from the core's memory.
+    protected static int ReadScore(Func<int, byte> readMem8, int address)
+    {
+        return readMem8(address) | readMem8(address + 1) << 8 | readMem8(address + 2) << 16 | readMem8(address + 3) << 24;
+    }
+
+    // A control bit held from a button's press to its release.
+    protected void SetButton(POINTER_INFO ptr, uint bit)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mControlFlags |= bit;
+        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
+            mControlFlags &= ~bit;
+    }
+
     protected void ButtonAddCoinDelegate(ref POINTER_INFO ptr)
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)

@@ -122,10 +122,7 @@ class Joust : EmuGameBase
     }
     void Button1Delegate(ref POINTER_INFO ptr)
     {
-        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
-            mControlFlags |= kJoustControlFire1;
-        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
-            mControlFlags &= ~kJoustControlFire1;
+        SetButton(ptr, kJoustControlFire1);
     }
     void UpdateICadeJoystick()
     {
@@ -251,10 +248,8 @@ class Joust : EmuGameBase
             Debug.Log("Joust session started");
         else if (session == 0 && lastSession == 1)
         {
-            int score = Joust_ReadMem8(scoreAddress) | Joust_ReadMem8(scoreAddress + 1) << 8
-                | Joust_ReadMem8(scoreAddress + 2) << 16 | Joust_ReadMem8(scoreAddress + 3) << 24;
             Debug.Log("Joust session ended");
-            ReportScore(score);
+            ReportScore(ReadScore(Joust_ReadMem8, scoreAddress));
             ReadHighScoreTable();
             SaveHighScores();
         }

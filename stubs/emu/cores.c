@@ -8,12 +8,13 @@
 #include <stdlib.h>
 #include <string.h>
 
-enum { GAME_JOUST };
+enum { GAME_JOUST, GAME_DEFENDER };
 
 typedef struct { int sessionAddress, scoreAddress, highScoreTableSize; } GameInfo;
 
 static const GameInfo kGames[] = {
-    /* JOUST */ { 0xa090, 0xa094, 50 },
+    /* JOUST */    { 0xa090, 0xa094, 50 },
+    /* DEFENDER */ { 0xA184, 0xA188, 48 },
 };
 
 #define MAX_SOUNDS 64
@@ -71,21 +72,26 @@ static void core_get_table(Core *c, unsigned char *t) { memcpy(t, c->highScores,
 static void core_set_table(Core *c, const unsigned char *t) { memcpy(c->highScores, t, kGames[c->game].highScoreTableSize); }
 static void core_controls(Core *c, int player, unsigned controls) { c->controls[player & 3] = controls; }
 
-/* ---- Joust: one instance, no handle ---- */
-static Core joust;
-int Joust_Initialize(int w, int h) { core_init(&joust, GAME_JOUST); return 1; }
-void Joust_Dispose(void) { core_init(&joust, GAME_JOUST); }
-void Joust_SkipStartup(void) { }
-int Joust_InitializeMem(void) { return 1; }
-int Joust_InitializeCPU(void) { return 1; }
-void Joust_Render(int textureID, int w, int h) { joust.textureId = textureID; }
-void Joust_RunForOneFrame(void) { core_run_frame(&joust); }
-void Joust_UpdateControls(int player, unsigned controls) { core_controls(&joust, player, controls); }
-void Joust_GetHighScoreTable(unsigned char *table) { core_get_table(&joust, table); }
-void Joust_SetHighScoreTable(const unsigned char *table) { core_set_table(&joust, table); }
-int Joust_InitializeBaseRom(const unsigned char *data, int size) { return data != NULL && size > 0; }
-int Joust_InitializeBankRom(const unsigned char *data, int size) { return data != NULL && size > 0; }
-void Joust_AddCoin(int player) { core_add_coin(&joust); }
-void Joust_PressStart(int player) { core_press_start(&joust); }
-void Joust_GetPlayedSounds(int *data, int size) { core_played_sounds(&joust, data, size); }
-unsigned char Joust_ReadMem8(int address) { return joust.mem[address & 0xFFFF]; }
+/* ---- Joust and Defender: one instance each, no handle, the same exports ---- */
+#define SINGLE_CORE(Name, GAME) \
+static Core core_##Name; \
+int Name##_Initialize(int w, int h) { core_init(&core_##Name, GAME); return 1; } \
+void Name##_Dispose(void) { core_init(&core_##Name, GAME); } \
+void Name##_SkipStartup(void) { } \
+int Name##_InitializeMem(void) { return 1; } \
+int Name##_InitializeCPU(void) { return 1; } \
+void Name##_Render(int textureID, int w, int h) { core_##Name.textureId = textureID; } \
+void Name##_RunForOneFrame(void) { core_run_frame(&core_##Name); } \
+void Name##_UpdateControls(int player, unsigned controls) { core_controls(&core_##Name, player, controls); } \
+void Name##_GetHighScoreTable(unsigned char *table) { core_get_table(&core_##Name, table); } \
+void Name##_SetHighScoreTable(const unsigned char *table) { core_set_table(&core_##Name, table); } \
+int Name##_InitializeBaseRom(const unsigned char *data, int size) { return data != NULL && size > 0; } \
+int Name##_InitializeBankRom(const unsigned char *data, int size) { return data != NULL && size > 0; } \
+void Name##_AddCoin(int player) { core_add_coin(&core_##Name); } \
+void Name##_PressStart(int player) { core_press_start(&core_##Name); } \
+void Name##_GetPlayedSounds(int *data, int size) { core_played_sounds(&core_##Name, data, size); } \
+unsigned char Name##_ReadMem8(int address) { return core_##Name.mem[address & 0xFFFF]; } \
+unsigned Name##_PeekControls(int player) { return core_##Name.controls[player & 3]; }
+
+SINGLE_CORE(Joust, GAME_JOUST)
+SINGLE_CORE(Defender, GAME_DEFENDER)

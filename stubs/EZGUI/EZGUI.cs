@@ -18,13 +18,7 @@ public class UIButton : MonoBehaviour
 {
     EZInputDelegate mInputDelegate;
 
-    public bool IsHidden { get; private set; }
-
-    public void AddInputDelegate(EZInputDelegate del) { mInputDelegate += del; }
-    public void RemoveInputDelegate(EZInputDelegate del) { mInputDelegate -= del; }
     public void SetInputDelegate(EZInputDelegate del) { mInputDelegate = del; }
-
-    public void Hide(bool hide) { IsHidden = hide; }
 
     /// <summary>What a touch on the button does: its delegates get the pointer event.</summary>
     public void OnInput(POINTER_INFO.INPUT_EVENT evt)
@@ -34,8 +28,4 @@ public class UIButton : MonoBehaviour
     }
 }
 
-public class SpriteRoot : MonoBehaviour
-{
-    public Color Color { get; private set; } = Color.white;
-    public void SetColor(Color c) { Color = c; }
-}
+public class SpriteRoot : MonoBehaviour { }

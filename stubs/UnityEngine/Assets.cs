@@ -130,15 +130,12 @@ namespace UnityEngine
         Vector3 mForce;
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
 
         public void AddForce(Vector3 force) { mForce = mForce + force; }
 
         internal void Step(float dt)
         {
-            if (isKinematic) { mForce = Vector3.zero; return; }
-            velocity = velocity + (mForce / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            velocity = velocity + (mForce / mass + Physics.gravity) * dt;
             mForce = Vector3.zero;
             transform.position = transform.position + velocity * dt;
         }
@@ -158,9 +155,7 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return mTask.IsCompleted; } }
-        public string error { get { return mTask.IsFaulted ? mTask.Exception.InnerException.Message : null; } }
         public byte[] bytes { get { return mTask.IsCompletedSuccessfully ? mTask.Result : new byte[0]; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
         public Texture2D texture
         {

@@ -85,11 +85,6 @@ namespace UnityEngine
             Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(i => i.target == this && i.method == methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this };
@@ -98,8 +93,6 @@ namespace UnityEngine
             Engine.Step(c);
             return c;
         }
-
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public sealed class GameObject : Object
@@ -260,7 +253,6 @@ namespace UnityEngine
         }
 
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string childName)
         {

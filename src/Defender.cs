@@ -33,6 +33,10 @@ public class Defender : EmuGameBase
     // Defender Specific
     Joystick mJoystick;
     bool sessionStarted = false;
+    /// <summary>
+    /// Whether explosionTimer showed the ship exploding last frame, so each death is raised once.
+    /// </summary>
+    bool shipExploding = false;
 
 	/* emulator DLL interface */
 	[DllImport ("__Internal")]
@@ -164,32 +168,17 @@ public class Defender : EmuGameBase
 
     public override void SetHighScoreTable(byte[] table)
     {
-        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
-        for (int i = 0; i < mNumHighScoreEntries; i++)
-        {
-            int at = i * (int)kHighScoreEntrySize;
-            mHighScoreTableCache[i].Initials = System.Text.Encoding.ASCII.GetString(table, at, 3);
-            mHighScoreTableCache[i].Score = (uint)(table[at + 3] | table[at + 4] << 8 | table[at + 5] << 16);
-        }
+        SetAsciiHighScoreTable(table);
     }
 
     protected override void SetDefaultHighScoreTable()
     {
-        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
-        for (int i = 0; i < mNumHighScoreEntries; i++)
-        {
-            mHighScoreTableCache[i].Initials = mDefaultInitials[i];
-            mHighScoreTableCache[i].Score = (uint)(21270 - i * 2000);
-        }
+        FillDefaultHighScoreTable(21270, 2000);
     }
 
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
-        int at = index * (int)kHighScoreEntrySize;
-        System.Text.Encoding.ASCII.GetBytes((entry.Initials ?? "").PadRight(3), 0, 3, hstable, at);
-        hstable[at + 3] = (byte)entry.Score;
-        hstable[at + 4] = (byte)(entry.Score >> 8);
-        hstable[at + 5] = (byte)(entry.Score >> 16);
+        WriteAsciiEntry(entry, index, hstable);
     }
 
     protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
@@ -229,10 +218,11 @@ public class Defender : EmuGameBase
 
     public override void UpdateInput()
     {
+        uint held = mControlFlags & ~mControlClearFlags;
         UpdateJoystick();
         UpdateICadeJoystick();
         Defender_UpdateControls(0, mControlFlags);
-        mControlFlags &= ~mControlClearFlags;
+        mControlFlags = held;
     }
 
     public override void UpdateEmulator()
@@ -259,12 +249,11 @@ public class Defender : EmuGameBase
         if (session && !sessionStarted)
             Debug.Log("Defender session started");
         else if (!session && sessionStarted)
-        {
-            Debug.Log("Defender session ended");
-            ReportScore(ReadScore(Defender_ReadMem8, scoreAddress));
-            ReadHighScoreTable();
-            SaveHighScores();
-        }
+            EndSession(ReadScore(Defender_ReadMem8, scoreAddress), ReportScore, ReadHighScoreTable);
+        bool exploding = session && Defender_ReadMem8(explosionTimer) != 0;
+        if (exploding && !shipExploding && PlayerDied != null)
+            PlayerDied();
+        shipExploding = exploding;
         sessionStarted = session;
     }
 

@@ -137,7 +137,9 @@ public class EmuGameBase : MonoBehaviour
         }
         else
             SetDefaultHighScoreTable();
-        WriteHighScoresTableToROM(mHighScoreTableCache);
+        // A game without defaults keeps its ROM's own table.
+        if (mHighScoreTableCache != null)
+            WriteHighScoresTableToROM(mHighScoreTableCache);
     }
 
     // The game's table bytes, each entry written in its own format.
@@ -147,6 +149,35 @@ public class EmuGameBase : MonoBehaviour
         for (int i = 0; i < table.Length && i < mNumHighScoreEntries; i++)
             WriteEntryToTable(table[i], i, hstable);
         return hstable;
+    }
+    // A table whose entries hold three ASCII initials, then a 24-bit little-endian score.
+    protected void SetAsciiHighScoreTable(byte[] table)
+    {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            int at = i * (int)kHighScoreEntrySize;
+            mHighScoreTableCache[i].Initials = System.Text.Encoding.ASCII.GetString(table, at, 3);
+            mHighScoreTableCache[i].Score = (uint)(table[at + 3] | table[at + 4] << 8 | table[at + 5] << 16);
+        }
+    }
+    protected void WriteAsciiEntry(HighScores.HighScoreEntry entry, int index, byte[] hstable)
+    {
+        int at = index * (int)kHighScoreEntrySize;
+        System.Text.Encoding.ASCII.GetBytes((entry.Initials ?? "").PadRight(3), 0, 3, hstable, at);
+        hstable[at + 3] = (byte)entry.Score;
+        hstable[at + 4] = (byte)(entry.Score >> 8);
+        hstable[at + 5] = (byte)(entry.Score >> 16);
+    }
+    // The default table: mDefaultInitials, with scores falling by step from topScore.
+    protected void FillDefaultHighScoreTable(uint topScore, uint step)
+    {
+        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
+        for (int i = 0; i < mNumHighScoreEntries; i++)
+        {
+            mHighScoreTableCache[i].Initials = mDefaultInitials[i];
+            mHighScoreTableCache[i].Score = (uint)(topScore - i * step);
+        }
     }
     protected virtual void SetDefaultHighScoreTable()
     {
@@ -171,6 +202,15 @@ public class EmuGameBase : MonoBehaviour
     {
         if (mHighScoreTableCache != null)
             SaveHighScoreTableToFile(mHighScoreTableCache);
+    }
+
+    // A finished session: its score reported, the core's table read back and saved.
+    protected void EndSession(int score, Action<int> reportScore, Action readHighScoreTable)
+    {
+        Debug.Log(GameName + " session ended");
+        reportScore(score);
+        readHighScoreTable();
+        SaveHighScores();
     }
 
     protected virtual void ReportSessionScore(int score)
@@ -270,6 +310,7 @@ public class EmuGameBase : MonoBehaviour
     protected void OnDestroy()
     {
         SaveHighScores();
+        SaveGameSettings();
         if (mSoundTracker != null)
             mSoundTracker.Reset();
         mInitialized = false;
@@ -548,13 +589,17 @@ public class EmuGameBase : MonoBehaviour
 
     #region loadGameSettings
     // GAME SETTINGS (DIP SWITCH) FUNCTIONALITY
+    // The selected character is kept per game.
     public virtual void LoadGameSettings()
     {
+        SelectedCharacter = PlayerPrefs.GetInt(GameName + "Character", SelectedCharacter);
     }
     #endregion
     #region saveGameSettings
     public virtual void SaveGameSettings()
     {
+        PlayerPrefs.SetInt(GameName + "Character", SelectedCharacter);
+        PlayerPrefs.Save();
     }
     #endregion
     #region initializeControlScheme

@@ -37,9 +37,24 @@ class Gauntlet : EmuGameBase
 	/// native calls.
 	/// </summary>
 	const int kMaxCharacters = 4;
+
+	/// <summary>
+	/// The session flag, and the session's score (4 bytes little-endian), in emulated memory.
+	/// </summary>
+	const int sessionAddress = 0x4000;
+	const int scoreAddress = 0x4004;
 	#endregion Constants
 	
 	#region Variables
+
+	public Gauntlet()
+	{
+		GameName = "gauntlet";
+		// Ten entries of three ASCII initials and a 24-bit score.
+		kHighScoreEntrySize = 6;
+		mNumHighScoreEntries = 10;
+		mDefaultInitials = new string[] { "WAR", "VAL", "WIZ", "ELF", "THR", "THY", "MER", "QUE", "HER", "GNT" };
+	}
 
 	Joystick mJoystick = new Joystick();
 	public enum GameType { Gauntlet, Gauntlet2 };
@@ -79,6 +94,15 @@ class Gauntlet : EmuGameBase
 	/// Sounds are played first in, first out, in the order the emulator reported them.
 	/// </summary>
 	protected Queue<SoundIdPair> queuedSoundList;
+	/// <summary>
+	/// Gauntlet 1's sound events remapped to their sounds; null for Gauntlet II, whose events are its
+	/// sound ids.
+	/// </summary>
+	Dictionary<int, SoundIdPair> mSoundRemap;
+	/// <summary>
+	/// The id of the queued sound playing now; the next one waits until it has finished.
+	/// </summary>
+	int mPlayingSoundId = -1;
 
 	#endregion Variables
 	#region DLL Imports
@@ -161,26 +185,50 @@ class Gauntlet : EmuGameBase
 
 	void UpdateJoystick()
 	{
+		ProcessJoystickXAxis();
+		ProcessJoystickYAxis();
 	}
 	
 	void ProcessJoystickXAxis()
 	{
+		if (mJoystick.position.x < -0.5f)
+			mControlFlags |= kGauntletControlJoyLeft;
+		else if (mJoystick.position.x > 0.5f)
+			mControlFlags |= kGauntletControlJoyRight;
 	}
 
 	void ProcessJoystickYAxis()
 	{
+		if (mJoystick.position.y > 0.5f)
+			mControlFlags |= kGauntletControlJoyUp;
+		else if (mJoystick.position.y < -0.5f)
+			mControlFlags |= kGauntletControlJoyDown;
 	}
 
 	void Button1Delegate(ref POINTER_INFO ptr)
 	{
+		SetButton(ptr, kGauntletControlFire);
 	}
 
 	void Button2Delegate(ref POINTER_INFO ptr)
 	{
+		SetButton(ptr, kGauntletControlMagic);
 	}
 
 	void UpdateICadeJoystick()
 	{
+		if (iCade.GetKey('w'))
+			mControlFlags |= kGauntletControlJoyUp;
+		if (iCade.GetKey('x'))
+			mControlFlags |= kGauntletControlJoyDown;
+		if (iCade.GetKey('a'))
+			mControlFlags |= kGauntletControlJoyLeft;
+		if (iCade.GetKey('d'))
+			mControlFlags |= kGauntletControlJoyRight;
+		if (iCade.GetKey('y'))
+			mControlFlags |= kGauntletControlFire;
+		if (iCade.GetKey('h'))
+			mControlFlags |= kGauntletControlMagic;
 	}
 
 	#endregion Controls
@@ -188,81 +236,208 @@ class Gauntlet : EmuGameBase
 
 	void OnDestroy()
 	{
+		DisposeCore();
+		base.OnDestroy();
+	}
+
+	// The core's table read back, then the core freed.
+	protected void DisposeCore()
+	{
+		if (mInitialized)
+			ReadHighScoreTable();
+		Gauntlet_Dispose(mGameUnit);
+		mGameUnit = IntPtr.Zero;
 	}
 
 	#endregion Unity overrides
 	#region EmuGameBase overrides
 	
+	// Starts the core with the ROM set that RomSelector names and the SLAP value of GameSelector.
 	public override void InitializeInput()
 	{
+		bool twoPlayer = RomSelector == RomType.Gauntlet2Player;
+		byte[] mobRom = LoadRom("mob.rom");
+		byte[] anRom = LoadRom("an.rom");
+		byte[] cpuRom = LoadRom(twoPlayer ? "cpu2p.rom" : "cpu4p.rom");
+		byte[] eerom = LoadRom("eerom.rom");
+		if (mobRom == null || anRom == null || cpuRom == null || eerom == null)
+		{
+			Debug.LogError(GameName + " not started");
+			return;
+		}
+		int slap = GameSelector == GameType.Gauntlet2 ? SLAP_GII : twoPlayer ? SLAP_GP2 : SLAP_GP4;
+		mGameUnit = Gauntlet_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT);
+		mInitialized = mGameUnit != IntPtr.Zero && Gauntlet_InitializeMobRom(mGameUnit, mobRom, mobRom.Length)
+			&& Gauntlet_InitializeAnRom(mGameUnit, anRom, anRom.Length) && Gauntlet_InitializeFixedCPU(mGameUnit, cpuRom, cpuRom.Length, slap)
+			&& Gauntlet_InitializeEEROM(mGameUnit, eerom, eerom.Length);
+		if (!mInitialized)
+			return;
+		Gauntlet_SkipStartup(mGameUnit);
+		Debug.Log(GameSelector + " core started, " + (twoPlayer ? 2 : kMaxCharacters) + " players");
 	}
 
+	/// <summary>
+	/// Gauntlet 1's events remapped to clips. Each line "event clip" of the remap list (Resources
+	/// fileGamePath + "soundremap") adds the event to soundPairs and, at the same index, the clip's
+	/// SoundInitData (Resources fileGamePath + clip + ext) to soundPairs1.
+	/// </summary>
 	protected void DoGauntlet1SoundRemap(string fileGamePath, string ext, ref System.Collections.ArrayList soundPairs, ref System.Collections.ArrayList soundPairs1 )
 	{
+		TextAsset remap = Resources.Load(fileGamePath + "soundremap", typeof(TextAsset)) as TextAsset;
+		if (remap == null)
+		{
+			Debug.LogWarning(GameName + ": no sound remap in " + fileGamePath);
+			return;
+		}
+		foreach (string line in remap.text.Split('\n'))
+		{
+			string[] fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			int soundEvent;
+			if (fields.Length < 2 || !int.TryParse(fields[0], out soundEvent))
+				continue;
+			soundPairs.Add(soundEvent);
+			soundPairs1.Add(new SoundInitData(fileGamePath + fields[1] + ext, AudioAction.Play));
+		}
 	}
 
 	public override void InitializeSounds()
 	{
+		NeedsSound = true;
+		queuedSoundList = new Queue<SoundIdPair>();
+		if (GameSelector != GameType.Gauntlet)
+			return;
+		System.Collections.ArrayList soundPairs = new System.Collections.ArrayList();
+		System.Collections.ArrayList soundPairs1 = new System.Collections.ArrayList();
+		// Resources names take no extension.
+		DoGauntlet1SoundRemap(GameName + "/", "", ref soundPairs, ref soundPairs1);
+		mSoundRemap = new Dictionary<int, SoundIdPair>();
+		for (int i = 0; i < soundPairs.Count; i++)
+		{
+			SoundInitData data = (SoundInitData)soundPairs1[i];
+			AudioClip clip = Resources.Load(data.name, typeof(AudioClip)) as AudioClip ?? new AudioClip { name = data.name };
+			mSoundRemap[(int)soundPairs[i]] = new SoundIdPair(new Sound(clip, data.action), (int)soundPairs[i]);
+		}
 	}
 
+	// The selected character and the ROM set are kept per game.
 	public override void LoadGameSettings()
 	{
+		base.LoadGameSettings();
+		RomSelector = (RomType)PlayerPrefs.GetInt(GameName + "RomType", (int)RomSelector);
 	}
 
 	public override void SaveGameSettings()
 	{
+		PlayerPrefs.SetInt(GameName + "RomType", (int)RomSelector);
+		base.SaveGameSettings();
 	}
 	
 	public override void SetHighScoreTable(byte[] table)
 	{
+		SetAsciiHighScoreTable(table);
 	}
 	
     protected override void SetDefaultHighScoreTable()
     {
+        FillDefaultHighScoreTable(50000, 5000);
     }
 
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
+        WriteAsciiEntry(entry, index, hstable);
     }
 
+	protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+	{
+		Gauntlet_SetHighScoreTable(mGameUnit, BuildHighScoreTable(table));
+	}
+
+	void ReadHighScoreTable()
+	{
+		byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+		Gauntlet_GetHighScoreTable(mGameUnit, table);
+		SetHighScoreTable(table);
+	}
+
+	// The controls go to the selected character's player slot; a queued coin goes in with them.
 	public override void UpdateInput()
 	{
+		if (mCoinQueued)
+		{
+			Gauntlet_AddCoin(mGameUnit, SelectedCharacter);
+			mCoinQueued = false;
+		}
+		uint held = mControlFlags;
+		UpdateJoystick();
+		UpdateICadeJoystick();
+		Gauntlet_UpdateControls(mGameUnit, SelectedCharacter, mControlFlags);
+		mControlFlags = held;
 	}
 	
 	public override void UpdateEmulator()
 	{
+		Gauntlet_RunForOneFrame(mGameUnit);
+		CheckSession();
 	}
 
+	// The frame's events queued as their sounds, to play one after another.
 	public override void UpdateAudio()
 	{
+		Gauntlet_GetPlayedSounds(mGameUnit, mEmuSoundEvents, mMaxSoundEvents);
+		for (int i = 0; i < mMaxSoundEvents && mEmuSoundEvents[i] != 0; i++)
+		{
+			int soundEvent = mEmuSoundEvents[i];
+			SoundIdPair pair;
+			if (mSoundRemap == null)
+				queuedSoundList.Enqueue(new SoundIdPair(new Sound(SoundClip(soundEvent), AudioAction.Play), soundEvent));
+			else if (mSoundRemap.TryGetValue(soundEvent, out pair))
+				queuedSoundList.Enqueue(pair);
+		}
+		PlayNextSound();
 	}
 	
 	public override void Render()
 	{
+		Gauntlet_Render(mGameUnit, mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
 	}
 	
 	void CheckSession()
 	{
+		int session = Gauntlet_ReadMem8(mGameUnit, sessionAddress);
+		if (session == 1 && lastSession == 0)
+			Debug.Log(GameName + " session started");
+		else if (session == 0 && lastSession == 1)
+			EndSession(ReadScore(address => Gauntlet_ReadMem8(mGameUnit, address), scoreAddress), ReportScore, ReadHighScoreTable);
+		lastSession = session;
 	}
 
 	protected void ReportScore(int score)
 	{
+		ReportSessionScore(score);
 	}
 
 	public override void HideControls(bool hideControls)
 	{
+		base.HideControls(hideControls);
 	}
 	
 	public override void ConnectControls()
 	{
+		base.ConnectControls();
+		UIButton button = null;
+		ReConnectButton("Button1", Button1Delegate, ref button);
+		ReConnectButton("Button2", Button2Delegate, ref button);
 	}
 	
 	public override void AddCoin()
 	{
+		mCoinQueued = true;
+		base.AddCoin();
 	}
 	
 	public override void PressStart()
 	{
+		Gauntlet_PressStart(mGameUnit, SelectedCharacter);
 	}
 
 	/// <summary>
@@ -276,6 +451,11 @@ class Gauntlet : EmuGameBase
 
 	private void PlayNextSound()
 	{
+		if (queuedSoundList.Count == 0 || mSoundTracker.IsPlaying(mPlayingSoundId))
+			return;
+		SoundIdPair next = queuedSoundList.Dequeue();
+		mSoundTracker.Play(next.id, next.sound.clip, false);
+		mPlayingSoundId = next.id;
 	}
 
 	#endregion

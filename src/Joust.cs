@@ -160,12 +160,7 @@ class Joust : EmuGameBase
     }
     protected override void SetDefaultHighScoreTable()
     {
-        mHighScoreTableCache = new HighScores.HighScoreEntry[mNumHighScoreEntries];
-        for (int i = 0; i < mNumHighScoreEntries; i++)
-        {
-            mHighScoreTableCache[i].Initials = mDefaultInitials[i];
-            mHighScoreTableCache[i].Score = (uint)(20000 - i * 1500);
-        }
+        FillDefaultHighScoreTable(20000, 1500);
     }
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
@@ -219,11 +214,11 @@ class Joust : EmuGameBase
     }
     public override void UpdateInput()
     {
-        mControlFlags &= ~(kJoustControlJoyLeft1 | kJoustControlJoyRight1);
+        uint held = mControlFlags & ~mControlClearFlags;
         UpdateJoystick();
         UpdateICadeJoystick();
         Joust_UpdateControls(0, mControlFlags);
-        mControlFlags &= ~mControlClearFlags;
+        mControlFlags = held;
     }
 
     public override void UpdateEmulator()
@@ -247,12 +242,7 @@ class Joust : EmuGameBase
         if (session == 1 && lastSession == 0)
             Debug.Log("Joust session started");
         else if (session == 0 && lastSession == 1)
-        {
-            Debug.Log("Joust session ended");
-            ReportScore(ReadScore(Joust_ReadMem8, scoreAddress));
-            ReadHighScoreTable();
-            SaveHighScores();
-        }
+            EndSession(ReadScore(Joust_ReadMem8, scoreAddress), ReportScore, ReadHighScoreTable);
         lastSession = session;
     }
 

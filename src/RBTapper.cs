@@ -33,7 +33,25 @@ public class RBTapper : EmuGameBase
     /// Previous lives count, compared each check to detect a change.
     /// </summary>
     int lastLives = 0;
+    /// <summary>
+    /// The lives left (0 once the session is over), then the session's score (4 bytes
+    /// little-endian) at livesAddress + 4.
+    /// </summary>
+    const int livesAddress = 0xE100;
+    /// <summary>
+    /// The tint of a direction button while it is held.
+    /// </summary>
+    static readonly Color kPressedColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+    UIButton mButtonUp, mButtonDown, mButtonLeft, mButtonRight;
     #endregion Member Variables
+
+    public RBTapper()
+    {
+        GameName = "tapper";
+        // Ten entries of three ASCII initials and a 24-bit score.
+        kHighScoreEntrySize = 6;
+        mNumHighScoreEntries = 10;
+    }
 
     #region DLL Calls
     [System.Runtime.InteropServices.DllImport ("__Internal")]
@@ -96,27 +114,48 @@ public class RBTapper : EmuGameBase
     #region Controls
     void UpdateJoystick()
     {
+        ProcessXAxis();
+        ProcessYAxis();
     }
     void ProcessXAxis()
     {
+        if (mJoystick.position.x < -deadspace)
+            mControlFlags |= kRBTapperControlJoyLeft1;
+        else if (mJoystick.position.x > deadspace)
+            mControlFlags |= kRBTapperControlJoyRight1;
     }
     void ProcessYAxis()
     {
+        if (mJoystick.position.y > deadspace)
+            mControlFlags |= kRBTapperControlJoyUp1;
+        else if (mJoystick.position.y < -deadspace)
+            mControlFlags |= kRBTapperControlJoyDown1;
     }
     void Button1Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, kRBTapperControlFire1);
     }
     void ButtonUpDelegate(ref POINTER_INFO ptr)
     {
+        SetDirectionButton(ptr, kRBTapperControlJoyUp1, mButtonUp);
     }
     void ButtonDownDelegate(ref POINTER_INFO ptr)
     {
+        SetDirectionButton(ptr, kRBTapperControlJoyDown1, mButtonDown);
     }
     void ButtonLeftDelegate(ref POINTER_INFO ptr)
     {
+        SetDirectionButton(ptr, kRBTapperControlJoyLeft1, mButtonLeft);
     }
     void ButtonRightDelegate(ref POINTER_INFO ptr)
     {
+        SetDirectionButton(ptr, kRBTapperControlJoyRight1, mButtonRight);
+    }
+    // A direction button's bit, and its tint while it is held.
+    void SetDirectionButton(POINTER_INFO ptr, uint bit, UIButton button)
+    {
+        SetButton(ptr, bit);
+        SetLayersToColor(new SpriteRoot[] { button }, (mControlFlags & bit) != 0 ? kPressedColor : Color.white);
     }
     #endregion
 
@@ -124,59 +163,141 @@ public class RBTapper : EmuGameBase
 
     private void SetLayersToColor(SpriteRoot[] array, Color newColor)
     {
+        foreach (SpriteRoot sprite in array)
+            sprite.SetColor(newColor);
     }
 
     void UpdateICadeJoystick()
     {
+        if (iCade.GetKey('w'))
+            mControlFlags |= kRBTapperControlJoyUp1;
+        if (iCade.GetKey('x'))
+            mControlFlags |= kRBTapperControlJoyDown1;
+        if (iCade.GetKey('a'))
+            mControlFlags |= kRBTapperControlJoyLeft1;
+        if (iCade.GetKey('d'))
+            mControlFlags |= kRBTapperControlJoyRight1;
+        if (iCade.GetKey('y'))
+            mControlFlags |= kRBTapperControlFire1;
     }
     void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        RBTapper_Dispose();
+        base.OnDestroy();
     }
 
 	public override void SetHighScoreTable(byte[] table)
 	{
+		SetAsciiHighScoreTable(table);
 	}
 
+	protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
+	{
+		WriteAsciiEntry(entry, index, hstable);
+	}
+
+	protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+	{
+		RBTapper_SetHighScoreTable(BuildHighScoreTable(table));
+	}
+
+	void ReadHighScoreTable()
+	{
+		byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+		RBTapper_GetHighScoreTable(table);
+		SetHighScoreTable(table);
+	}
+
+	// Starts the core with its ROM files; a missing file leaves the game not started.
 	public override void InitializeInput ()
 	{
+		byte[] tiles = LoadRom("tiles.rom");
+		byte[] sprites = LoadRom("sprites.rom");
+		byte[] program = LoadRom("program.rom");
+		if (tiles == null || sprites == null || program == null)
+		{
+			Debug.LogError("Tapper not started");
+			return;
+		}
+		mInitialized = RBTapper_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && RBTapper_InitTiles(tiles)
+			&& RBTapper_InitSprites(sprites) && RBTapper_InitProgram(program);
+		if (!mInitialized)
+			return;
+		RBTapper_SkipStartup();
+		Debug.Log("Tapper core started");
 	}
 	public override void InitializeSounds ()
 	{
+		NeedsSound = true;
 	}
 	public override void InitializeFPS ()
 	{
 		base.InitializeFPS ();
 	}
 
+	// The stick and iCade bits go with the held buttons' for this frame only.
 	public override void UpdateInput ()
 	{
+		uint held = mControlFlags;
+		UpdateJoystick();
+		UpdateICadeJoystick();
+		RBTapper_UpdateControls(0, mControlFlags);
+		mControlFlags = held;
 	}
 	public override void UpdateEmulator ()
 	{
+		RBTapper_RunForOneFrame();
+		CheckSession();
 	}
 	public override void UpdateAudio ()
 	{
+		RBTapper_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+		PlayAudio();
 	}
 	public override void Render()
 	{
+		RBTapper_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
 	}
+	// The session runs while lives are left.
 	void CheckSession()
 	{
+		byte[] state = new byte[8];
+		RBTapper_ReadMemBlock(state, livesAddress, state.Length);
+		int lives = state[0];
+		if (lives > 0 && lastLives == 0)
+			Debug.Log("Tapper session started");
+		else if (lives == 0 && lastLives > 0)
+			EndSession(System.BitConverter.ToInt32(state, 4), ReportScore, ReadHighScoreTable);
+		lastLives = lives;
 	}
     void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 	public override void HideControls (bool hideControls)
 	{
+		base.HideControls (hideControls);
 	}
 	public override void ConnectControls ()
 	{
+		base.ConnectControls ();
+		UIButton button = null;
+		ReConnectButton("Button1", Button1Delegate, ref button);
+		ReConnectButton("ButtonUp", ButtonUpDelegate, ref mButtonUp);
+		ReConnectButton("ButtonDown", ButtonDownDelegate, ref mButtonDown);
+		ReConnectButton("ButtonLeft", ButtonLeftDelegate, ref mButtonLeft);
+		ReConnectButton("ButtonRight", ButtonRightDelegate, ref mButtonRight);
 	}
 	public override void AddCoin ()
 	{
+		RBTapper_AddCoin(0);
+		base.AddCoin ();
 	}
 	public override void PressStart ()
 	{
+		RBTapper_PressStart(0);
 	}
 	#endregion EmuGameBase overrides
 

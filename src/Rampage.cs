@@ -54,7 +54,21 @@ class Rampage : EmuGameBase
     /// Previous score, kept for comparison against the current one.
     /// </summary>
     int lastScore = 0;
+    /// <summary>
+    /// The session flag, then the session's score (4 bytes little-endian) at sessionAddress + 4.
+    /// </summary>
+    const int sessionAddress = 0xE000;
 	#endregion Member Variables
+
+	public Rampage()
+	{
+		GameName = "rampage";
+		// Ten entries of three ASCII initials and a 24-bit score.
+		kHighScoreEntrySize = 6;
+		mNumHighScoreEntries = 10;
+		mDefaultInitials = new string[] { "GEO", "LIZ", "RAL", "BLY", "SCM", "DSV", "CHI", "NYC", "DET", "PEO" };
+		mControlClearFlags = kControlCoin;
+	}
 
 	#region DLL Calls
 
@@ -118,28 +132,61 @@ class Rampage : EmuGameBase
 
 	#region Inputs
 
+    // The selected character's row of mControls.
+    uint Control(uint column)
+    {
+        return mControls[SelectedCharacter, column];
+    }
     void UpdateJoystick()
     {
+        ProcessJoystickXAxis();
+        ProcessJoystickYAxis();
     }
     void ProcessJoystickXAxis()
     {
+        if (mJoystick.position.x < -0.5f)
+            mControlFlags |= Control(kControlJoyLeft);
+        else if (mJoystick.position.x > 0.5f)
+            mControlFlags |= Control(kControlJoyRight);
     }
     void ProcessJoystickYAxis()
     {
+        if (mJoystick.position.y > 0.5f)
+            mControlFlags |= Control(kControlJoyUp);
+        else if (mJoystick.position.y < -0.5f)
+            mControlFlags |= Control(kControlJoyDown);
     }
     void Button1Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, Control(kControlPunch));
     }
     void Button2Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, Control(kControlJump));
     }
     void UpdateICadeJoystick()
     {
+        if (iCade.GetKey('w'))
+            mControlFlags |= Control(kControlJoyUp);
+        if (iCade.GetKey('x'))
+            mControlFlags |= Control(kControlJoyDown);
+        if (iCade.GetKey('a'))
+            mControlFlags |= Control(kControlJoyLeft);
+        if (iCade.GetKey('d'))
+            mControlFlags |= Control(kControlJoyRight);
+        if (iCade.GetKey('y'))
+            mControlFlags |= Control(kControlPunch);
+        if (iCade.GetKey('h'))
+            mControlFlags |= Control(kControlJump);
     }
 	#endregion Inputs
 
 	void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        Rampage_Dispose();
+        base.OnDestroy();
     }
 
 
@@ -147,14 +194,29 @@ class Rampage : EmuGameBase
 
 	public override void SetHighScoreTable(byte[] table)
 	{
+        SetAsciiHighScoreTable(table);
     }
 
     protected override void SetDefaultHighScoreTable()
     {
+        FillDefaultHighScoreTable(30000, 2500);
     }
 
     protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
     {
+        WriteAsciiEntry(entry, index, hstable);
+    }
+
+    protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+    {
+        Rampage_SetHighScoreTable(BuildHighScoreTable(table));
+    }
+
+    void ReadHighScoreTable()
+    {
+        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+        Rampage_GetHighScoreTable(table);
+        SetHighScoreTable(table);
     }
 
 	#endregion High Scores
@@ -163,6 +225,26 @@ class Rampage : EmuGameBase
 
 	public override void InitializeSounds ()
 	{
+		NeedsSound = true;
+	}
+
+	// Starts the core with its ROM files; a missing file leaves the game not started.
+	public override void InitializeInput ()
+	{
+		byte[] tiles = LoadRom("tiles.rom");
+		byte[] sprites = LoadRom("sprites.rom");
+		byte[] program = LoadRom("program.rom");
+		if (tiles == null || sprites == null || program == null)
+		{
+			Debug.LogError("Rampage not started");
+			return;
+		}
+		mInitialized = Rampage_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && Rampage_InitTiles(tiles)
+			&& Rampage_InitSprites(sprites) && Rampage_InitProgram(program);
+		if (!mInitialized)
+			return;
+		Rampage_SkipStartup();
+		Debug.Log("Rampage core started");
 	}
     
 	public override void InitializeFPS ()
@@ -172,47 +254,88 @@ class Rampage : EmuGameBase
 
 	public override void LoadGameSettings ()
 	{
+		base.LoadGameSettings ();
     }
 
 	public override void SaveGameSettings ()
 	{
+		base.SaveGameSettings ();
     }
 
 	void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 
+	// The score is followed while the session runs; the drop of the session flag is the players'
+	// death, handled once, which reports the score of that last frame.
 	void CheckSession()
 	{
+		byte[] state = new byte[8];
+		Rampage_ReadMemBlock(state, sessionAddress, state.Length);
+		bool session = state[0] != 0;
+		if (session && !isSessionActive)
+		{
+			Debug.Log("Rampage session started");
+			enteredDeathState = false;
+		}
+		if (session || isSessionActive)
+			lastScore = System.BitConverter.ToInt32(state, 4);
+		if (!session && isSessionActive && !enteredDeathState)
+		{
+			enteredDeathState = true;
+			EndSession(lastScore, ReportScore, ReadHighScoreTable);
+		}
+		isSessionActive = session;
 	}
 
 	public override void UpdateInput ()
 	{
+		uint held = mControlFlags & ~mControlClearFlags;
+		UpdateJoystick();
+		UpdateICadeJoystick();
+		Rampage_UpdateControls(SelectedCharacter, mControlFlags);
+		mControlFlags = held;
 	}
 	public override void UpdateEmulator ()
 	{
+		Rampage_RunForOneFrame();
+		CheckSession();
 	}
 	public override void UpdateAudio ()
 	{
+		Rampage_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+		PlayAudio();
 	}
 	public override void Render()
 	{
+		Rampage_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
 	}
 
 	public override void HideControls (bool hideControls)
 	{
+		base.HideControls (hideControls);
 	}
 
 	public override void ConnectControls ()
 	{
+		base.ConnectControls ();
+		UIButton button = null;
+		ReConnectButton("Button1", Button1Delegate, ref button);
+		ReConnectButton("Button2", Button2Delegate, ref button);
 	}
 
+	// The coin goes to the selected character's slot, its bit held for one frame.
 	public override void AddCoin ()
 	{
+		Rampage_AddCoin(SelectedCharacter);
+		mControlFlags |= kControlCoin;
+		base.AddCoin ();
 	}
 
 	public override void PressStart ()
 	{
+		Rampage_PressStart(SelectedCharacter);
 	}
 
 	#endregion

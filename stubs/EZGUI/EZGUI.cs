@@ -1,4 +1,4 @@
-// Stand-in for the EZ GUI on-screen GUI plug-in: pointer info, input delegates, buttons and sprites.
+// Stand-in for the EZ GUI on-screen GUI plug-in: pointer info, input delegates, buttons and sprites (a tint, no drawing).
 // The host presses a button by calling its input delegates with a PRESS, then a RELEASE.
 using UnityEngine;
 
@@ -14,7 +14,7 @@ public struct POINTER_INFO
 
 public delegate void EZInputDelegate(ref POINTER_INFO ptr);
 
-public class UIButton : MonoBehaviour
+public class UIButton : SpriteRoot
 {
     EZInputDelegate mInputDelegate;
 
@@ -28,4 +28,9 @@ public class UIButton : MonoBehaviour
     }
 }
 
-public class SpriteRoot : MonoBehaviour { }
+public class SpriteRoot : MonoBehaviour
+{
+    public Color color = Color.white;
+
+    public void SetColor(Color c) { color = c; }
+}

@@ -7,11 +7,8 @@ public class DefenderTests
 {
     [DllImport("__Internal")]
     static extern uint Defender_PeekControls(int player);
-
-    static void Hold(string button)
-    {
-        GameObject.Find(button).GetComponent<UIButton>().OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
-    }
+    [DllImport("__Internal")]
+    static extern void Defender_PokeMem8(int address, byte value);
 
     [Fact]
     public void TheClearFlagLeavesThrustHeldAndTheSessionIsReported()
@@ -22,13 +19,42 @@ public class DefenderTests
         Scene.LoadGame("Defender");
         Scene.Press("ButtonAddCoin");
         GameObject.Find("Emulator").SendMessage("PressStart");
-        Hold("Button2");
-        Hold("Button1");
+        Scene.Hold("Button2");
+        Scene.Hold("Button1");
         Engine.RunFrame();
         Assert.Equal(0x0003u, Defender_PeekControls(0));
         Engine.RunFrame();
         Assert.Equal(0x0002u, Defender_PeekControls(0));
         Engine.RunFrames(700);
         Assert.Equal(6000, GameCenterBinding.scores["defender"]);
+    }
+
+    [Fact]
+    public void PlayerDiedIsRaisedOncePerExplosion()
+    {
+        Scene.Fresh();
+        Scene.Roms("defender", "base.rom", "bank.rom");
+        Scene.LoadGame("Defender");
+        int deaths = 0;
+        Defender.DefenderPlayerDiedHandler died = () => deaths++;
+        Defender.PlayerDied += died;
+        try
+        {
+            Scene.Press("ButtonAddCoin");
+            GameObject.Find("Emulator").SendMessage("PressStart");
+            Engine.RunFrame();
+            Defender_PokeMem8(0xA001, 30);
+            Engine.RunFrames(3);
+            Assert.Equal(1, deaths);
+            Defender_PokeMem8(0xA001, 0);
+            Engine.RunFrame();
+            Defender_PokeMem8(0xA001, 30);
+            Engine.RunFrame();
+            Assert.Equal(2, deaths);
+        }
+        finally
+        {
+            Defender.PlayerDied -= died;
+        }
     }
 }

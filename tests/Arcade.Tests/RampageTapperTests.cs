@@ -1,0 +1,64 @@
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+// J1-J6 for Rampage (its per-player control table) and Tapper (its direction buttons).
+public class RampageTapperTests
+{
+    [DllImport("__Internal")]
+    static extern uint Rampage_PeekControls(int player);
+    [DllImport("__Internal")]
+    static extern uint RBTapper_PeekControls(int player);
+
+    static void Start(string scene, string game)
+    {
+        Scene.Fresh();
+        GameCenterBinding.Reset();
+        Scene.Roms(game, "tiles.rom", "sprites.rom", "program.rom");
+        Scene.LoadGame(scene);
+        Scene.Press("ButtonAddCoin");
+        GameObject.Find("Emulator").SendMessage("PressStart");
+    }
+
+    [Fact]
+    public void RampagePunchReachesTheCoreAndTheSessionIsReported()
+    {
+        Start("Rampage", "rampage");
+        Scene.Hold("Button1");
+        Engine.RunFrame();
+        Assert.Equal(0x20u | 0x1u, Rampage_PeekControls(0));
+        Engine.RunFrame();
+        Assert.Equal(0x20u, Rampage_PeekControls(0));
+        Engine.RunFrames(700);
+        Assert.Equal(6000, GameCenterBinding.scores["rampage"]);
+    }
+
+    [Fact]
+    public void RampageSendsTheSelectedCharactersRow()
+    {
+        Scene.Fresh();
+        PlayerPrefs.SetInt("rampageCharacter", 1);
+        Scene.Roms("rampage", "tiles.rom", "sprites.rom", "program.rom");
+        Scene.LoadGame("Rampage");
+        Scene.Hold("Button1");
+        Joystick.hostPosition = new Vector3(1f, 0f, 0f);
+        Engine.RunFrame();
+        Joystick.hostPosition = Vector3.zero;
+        Assert.Equal(0x04u | 0x80u, Rampage_PeekControls(1));
+    }
+
+    [Fact]
+    public void TapperDirectionButtonsReachTheCoreTintedAndTheSessionIsReported()
+    {
+        Start("RBTapper", "tapper");
+        UIButton up = GameObject.Find("ButtonUp").GetComponent<UIButton>();
+        up.OnInput(POINTER_INFO.INPUT_EVENT.PRESS);
+        Engine.RunFrame();
+        Assert.Equal(0x800u, RBTapper_PeekControls(0));
+        Assert.True(up.color.r < 1f);
+        Engine.RunFrames(700);
+        Assert.Equal(6000, GameCenterBinding.scores["tapper"]);
+        up.OnInput(POINTER_INFO.INPUT_EVENT.RELEASE);
+        Assert.Equal(1f, up.color.r);
+    }
+}

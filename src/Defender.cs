@@ -188,9 +188,7 @@ public class Defender : EmuGameBase
 
     void ReadHighScoreTable()
     {
-        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
-        Defender_GetHighScoreTable(table);
-        SetHighScoreTable(table);
+        ReadHighScoreTable(Defender_GetHighScoreTable);
     }
 
     public override void InitializeInput()

@@ -169,6 +169,13 @@ public class EmuGameBase : MonoBehaviour
         hstable[at + 4] = (byte)(entry.Score >> 8);
         hstable[at + 5] = (byte)(entry.Score >> 16);
     }
+    // The core's table read back into the cache.
+    protected void ReadHighScoreTable(Action<byte[]> getHighScoreTable)
+    {
+        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
+        getHighScoreTable(table);
+        SetHighScoreTable(table);
+    }
     // The default table: mDefaultInitials, with scores falling by step from topScore.
     protected void FillDefaultHighScoreTable(uint topScore, uint step)
     {
@@ -256,6 +263,19 @@ public class EmuGameBase : MonoBehaviour
     protected static int ReadScore(Func<int, byte> readMem8, int address)
     {
         return readMem8(address) | readMem8(address + 1) << 8 | readMem8(address + 2) << 16 | readMem8(address + 3) << 24;
+    }
+
+    // The iCade stick's keys (w, x, a, d) to the game's direction bits.
+    protected void UpdateICadeDirections(uint up, uint down, uint left, uint right)
+    {
+        if (iCade.GetKey('w'))
+            mControlFlags |= up;
+        if (iCade.GetKey('x'))
+            mControlFlags |= down;
+        if (iCade.GetKey('a'))
+            mControlFlags |= left;
+        if (iCade.GetKey('d'))
+            mControlFlags |= right;
     }
 
     // A control bit held from a button's press to its release.

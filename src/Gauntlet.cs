@@ -217,14 +217,7 @@ class Gauntlet : EmuGameBase
 
 	void UpdateICadeJoystick()
 	{
-		if (iCade.GetKey('w'))
-			mControlFlags |= kGauntletControlJoyUp;
-		if (iCade.GetKey('x'))
-			mControlFlags |= kGauntletControlJoyDown;
-		if (iCade.GetKey('a'))
-			mControlFlags |= kGauntletControlJoyLeft;
-		if (iCade.GetKey('d'))
-			mControlFlags |= kGauntletControlJoyRight;
+		UpdateICadeDirections(kGauntletControlJoyUp, kGauntletControlJoyDown, kGauntletControlJoyLeft, kGauntletControlJoyRight);
 		if (iCade.GetKey('y'))
 			mControlFlags |= kGauntletControlFire;
 		if (iCade.GetKey('h'))
@@ -354,9 +347,7 @@ class Gauntlet : EmuGameBase
 
 	void ReadHighScoreTable()
 	{
-		byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
-		Gauntlet_GetHighScoreTable(mGameUnit, table);
-		SetHighScoreTable(table);
+		ReadHighScoreTable(table => Gauntlet_GetHighScoreTable(mGameUnit, table));
 	}
 
 	// The controls go to the selected character's player slot; a queued coin goes in with them.

@@ -181,9 +181,7 @@ class Joust : EmuGameBase
     // The core's table read back into the cache.
     void ReadHighScoreTable()
     {
-        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
-        Joust_GetHighScoreTable(table);
-        SetHighScoreTable(table);
+        ReadHighScoreTable(Joust_GetHighScoreTable);
     }
 
     private void UploadHighScoresToGameCenter()

@@ -58,7 +58,25 @@ public class Narc : EmuGameBase
     /// Tracks whether a session is currently open so it is reported once.
     /// </summary>
     bool isSessionActive = false;
+    /// <summary>
+    /// The session flag, then the session's score (4 bytes little-endian) at sessionAddress + 4.
+    /// </summary>
+    const int sessionAddress = 0x7000;
     #endregion Member Variables
+
+    public Narc()
+    {
+        GameName = "narc";
+        // Ten entries of three ASCII initials and a 24-bit score.
+        kHighScoreEntrySize = 6;
+        mNumHighScoreEntries = 10;
+    }
+
+    // A control bit moved to the selected character's player: player 2's byte sits above player 1's.
+    uint PlayerBits(uint player1Bits)
+    {
+        return player1Bits << (8 * SelectedCharacter);
+    }
     #region DLL Imports
     [System.Runtime.InteropServices.DllImport("__Internal")]
     static extern bool Narc_Initialize(int texWidth, int texHeight);
@@ -118,69 +136,142 @@ public class Narc : EmuGameBase
 
     void UpdateJoystick()
     {
+        mControlFlags &= ~PlayerBits(kControlJoyUp1 | kControlJoyDown1 | kControlJoyLeft1 | kControlJoyRight1);
+        ProcessJoystickXAxis();
+        ProcessJoystickYAxis();
     }
     void ProcessJoystickXAxis()
     {
+        if (mJoystick.position.x < -0.5f)
+            mControlFlags |= PlayerBits(kControlJoyLeft1);
+        else if (mJoystick.position.x > 0.5f)
+            mControlFlags |= PlayerBits(kControlJoyRight1);
     }
 
     void ProcessJoystickYAxis()
     {
+        if (mJoystick.position.y > 0.5f)
+            mControlFlags |= PlayerBits(kControlJoyUp1);
+        else if (mJoystick.position.y < -0.5f)
+            mControlFlags |= PlayerBits(kControlJoyDown1);
     }
 
     void Button1Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, PlayerBits(kControlFire1));
     }
     void Button2Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, PlayerBits(kControlJump1));
     }
     void Button3Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, PlayerBits(kControlCrouch1));
     }
     void Button4Delegate(ref POINTER_INFO ptr)
     {
+        SetButton(ptr, PlayerBits(kControlRocket1));
     }
     void UpdateICadeJoystick()
     {
+        UpdateICadeDirections(PlayerBits(kControlJoyUp1), PlayerBits(kControlJoyDown1), PlayerBits(kControlJoyLeft1), PlayerBits(kControlJoyRight1));
+        if (iCade.GetKey('y'))
+            mControlFlags |= PlayerBits(kControlFire1);
+        if (iCade.GetKey('h'))
+            mControlFlags |= PlayerBits(kControlCrouch1);
     }
     #endregion Controls
     #region Unity overrides
     void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        Narc_Dispose();
+        base.OnDestroy();
     }
     #endregion Unity overrides
     #region EmuGameBase overrides
 
     public override void SetHighScoreTable(byte[] table)
     {
+        SetAsciiHighScoreTable(table);
+    }
+
+    protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
+    {
+        WriteAsciiEntry(entry, index, hstable);
+    }
+
+    protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+    {
+        Narc_SetHighScoreTable(BuildHighScoreTable(table));
+    }
+
+    void ReadHighScoreTable()
+    {
+        ReadHighScoreTable(Narc_GetHighScoreTable);
     }
 
     public override void InitializeSounds()
     {
+        NeedsSound = true;
     }
     public override void InitializeInput()
     {
+        byte[] eerom = LoadRom("eerom.rom");
+        byte[] image = LoadRom("image.rom");
+        byte[] program = LoadRom("program.rom");
+        if (eerom == null || image == null || program == null)
+        {
+            Debug.LogError("NARC not started");
+            return;
+        }
+        mInitialized = Narc_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && Narc_InitializeCPU() && Narc_InitializeEerom(eerom, eerom.Length)
+            && Narc_InitializeImageRom(image, image.Length) && Narc_InitializeRom(program, program.Length);
+        if (!mInitialized)
+            return;
+        Narc_SkipStartup();
+        Debug.Log("NARC core started");
     }
     public override void UpdateInput()
     {
+        UpdateJoystick();
+        UpdateICadeJoystick();
+        Narc_UpdateControls(0, mControlFlags);
+        mControlFlags &= kControlClearFlag;
     }
     public override void UpdateEmulator()
     {
+        Narc_RunForOneFrame();
+        CheckSession();
     }
 
     public override void UpdateAudio()
     {
+        Narc_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+        PlayAudio();
     }
 
     public override void Render()
     {
+        Narc_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
     }
 
     void CheckSession()
     {
+        byte[] state = new byte[8];
+        Narc_ReadMemBlock(state, sessionAddress, state.Length);
+        bool session = state[0] != 0;
+        if (session && !isSessionActive)
+            Debug.Log("NARC session started");
+        else if (!session && isSessionActive)
+            EndSession(System.BitConverter.ToInt32(state, 4), ReportScore, ReadHighScoreTable);
+        isSessionActive = session;
     }
 
     void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 
     /// <summary>
@@ -193,15 +284,25 @@ public class Narc : EmuGameBase
     }
     public override void HideControls(bool hideControls)
     {
+        base.HideControls(hideControls);
     }
     public override void ConnectControls()
     {
+        base.ConnectControls();
+        UIButton button = null;
+        ReConnectButton("Button1", Button1Delegate, ref button);
+        ReConnectButton("Button2", Button2Delegate, ref button);
+        ReConnectButton("Button3", Button3Delegate, ref button);
+        ReConnectButton("Button4", Button4Delegate, ref button);
     }
     public override void AddCoin()
     {
+        Narc_AddCoin(SelectedCharacter);
+        base.AddCoin();
     }
     public override void PressStart()
     {
+        Narc_PressStart(SelectedCharacter);
     }
     #endregion EmuGameBase overrides
 }

@@ -169,14 +169,7 @@ public class RBTapper : EmuGameBase
 
     void UpdateICadeJoystick()
     {
-        if (iCade.GetKey('w'))
-            mControlFlags |= kRBTapperControlJoyUp1;
-        if (iCade.GetKey('x'))
-            mControlFlags |= kRBTapperControlJoyDown1;
-        if (iCade.GetKey('a'))
-            mControlFlags |= kRBTapperControlJoyLeft1;
-        if (iCade.GetKey('d'))
-            mControlFlags |= kRBTapperControlJoyRight1;
+        UpdateICadeDirections(kRBTapperControlJoyUp1, kRBTapperControlJoyDown1, kRBTapperControlJoyLeft1, kRBTapperControlJoyRight1);
         if (iCade.GetKey('y'))
             mControlFlags |= kRBTapperControlFire1;
     }
@@ -205,9 +198,7 @@ public class RBTapper : EmuGameBase
 
 	void ReadHighScoreTable()
 	{
-		byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
-		RBTapper_GetHighScoreTable(table);
-		SetHighScoreTable(table);
+		ReadHighScoreTable(RBTapper_GetHighScoreTable);
 	}
 
 	// Starts the core with its ROM files; a missing file leaves the game not started.

@@ -166,14 +166,7 @@ class Rampage : EmuGameBase
     }
     void UpdateICadeJoystick()
     {
-        if (iCade.GetKey('w'))
-            mControlFlags |= Control(kControlJoyUp);
-        if (iCade.GetKey('x'))
-            mControlFlags |= Control(kControlJoyDown);
-        if (iCade.GetKey('a'))
-            mControlFlags |= Control(kControlJoyLeft);
-        if (iCade.GetKey('d'))
-            mControlFlags |= Control(kControlJoyRight);
+        UpdateICadeDirections(Control(kControlJoyUp), Control(kControlJoyDown), Control(kControlJoyLeft), Control(kControlJoyRight));
         if (iCade.GetKey('y'))
             mControlFlags |= Control(kControlPunch);
         if (iCade.GetKey('h'))
@@ -214,9 +207,7 @@ class Rampage : EmuGameBase
 
     void ReadHighScoreTable()
     {
-        byte[] table = new byte[kHighScoreEntrySize * mNumHighScoreEntries];
-        Rampage_GetHighScoreTable(table);
-        SetHighScoreTable(table);
+        ReadHighScoreTable(Rampage_GetHighScoreTable);
     }
 
 	#endregion High Scores

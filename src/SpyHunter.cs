@@ -90,111 +90,217 @@ internal class SpyHunter : EmuGameBase
         // The core is loaded under this set name rather than the class name, so lookups of ROMs,
         // scores and settings go by this string.
         GameName = "spyhunt2";
+        // Ten entries of three ASCII initials and a 24-bit score.
+        kHighScoreEntrySize = 6;
+        mNumHighScoreEntries = 10;
     }
 
     // Token: 0x06000C8A RID: 3210
     private void UpdateJoystick()
     {
+        mWheelPos = mJoystick.position.x;
     }
 
     // Token: 0x06000C8B RID: 3211 RVA: 0x00065494 File Offset: 0x00063694
     private void GasPedalDelegate(ref POINTER_INFO ptr)
     {
+        // The pedal's 8-bit range: floored while held.
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mPedalPos = 0xFF;
+        else if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
+            mPedalPos = 0;
     }
 
     // Token: 0x06000C8C RID: 3212 RVA: 0x00065496 File Offset: 0x00063696
     private void ShifterDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mControlFlags |= kSpyHunterControlGear;
     }
 
     // Token: 0x06000C8D RID: 3213 RVA: 0x00065498 File Offset: 0x00063698
     private void OilDelegate(ref POINTER_INFO ptr)
     {
+        userPressOil = ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS || (userPressOil && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE);
     }
 
     // Token: 0x06000C8E RID: 3214 RVA: 0x00065537 File Offset: 0x00063737
     private void MissileDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mControlFlags |= kSpyHunterControlMissiles;
     }
 
     // Token: 0x06000C8F RID: 3215 RVA: 0x00065539 File Offset: 0x00063739
     private void VanDelegate(ref POINTER_INFO ptr)
     {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            mControlFlags |= kSpyHunterControlWeaponTruck;
     }
 
     // Token: 0x06000C90 RID: 3216 RVA: 0x0006553B File Offset: 0x0006373B
     private void SmokeDelegate(ref POINTER_INFO ptr)
     {
+        userPressSmoke = ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS || (userPressSmoke && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE);
     }
 
     // Token: 0x06000C91 RID: 3217 RVA: 0x0006553D File Offset: 0x0006373D
     private void MachineGunDelegate(ref POINTER_INFO ptr)
     {
+        userPressGun = ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS || (userPressGun && ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE);
     }
 
     // Token: 0x06000C92 RID: 3218
     private void UpdateICadeJoystick()
     {
+        if (iCade.GetKey('a'))
+            mWheelPos = -1f;
+        if (iCade.GetKey('d'))
+            mWheelPos = 1f;
+        if (iCade.GetKey('y'))
+            mControlFlags |= kSpyHunterControlMachineGuns;
     }
 
     // Token: 0x06000C93 RID: 3219 RVA: 0x00065540 File Offset: 0x00063740
     private void OnDestroy()
     {
+        if (mInitialized)
+            ReadHighScoreTable();
+        SpyHunter_Dispose();
+        base.OnDestroy();
     }
 
     // Token: 0x06000C94 RID: 3220 RVA: 0x00065542 File Offset: 0x00063742
     public override void SetHighScoreTable(byte[] table)
     {
+        SetAsciiHighScoreTable(table);
+    }
+
+    protected override void WriteEntryToTable(HighScores.HighScoreEntry entry, int index, byte[] hstable)
+    {
+        WriteAsciiEntry(entry, index, hstable);
+    }
+
+    protected override void WriteHighScoresTableToROM(HighScores.HighScoreEntry[] table)
+    {
+        SpyHunter_SetHighScoreTable(BuildHighScoreTable(table));
+    }
+
+    private void ReadHighScoreTable()
+    {
+        ReadHighScoreTable(SpyHunter_GetHighScoreTable);
     }
 
     // Token: 0x06000C95 RID: 3221 RVA: 0x00065544 File Offset: 0x00063744
     public override void InitializeInput()
     {
+        mJoystick = new JoystickInterface();
+        mLampStates = new int[kLamps];
+        byte[] alpha = LoadRom("alpha.rom");
+        byte[] tiles = LoadRom("tiles.rom");
+        byte[] sprites = LoadRom("sprites.rom");
+        byte[] program = LoadRom("program.rom");
+        if (alpha == null || tiles == null || sprites == null || program == null)
+        {
+            Debug.LogError("Spy Hunter not started");
+            return;
+        }
+        mInitialized = SpyHunter_Initialize(TEXTURE_WIDTH, TEXTURE_HEIGHT) && SpyHunter_InitAlpha(alpha) && SpyHunter_InitTiles(tiles)
+            && SpyHunter_InitSprites(sprites) && SpyHunter_InitProgram(program);
+        if (!mInitialized)
+            return;
+        SpyHunter_SkipStartup();
+        Debug.Log("Spy Hunter core started");
     }
 
     // Token: 0x06000C96 RID: 3222
     public override void InitializeSounds()
     {
+        NeedsSound = true;
     }
 
     // Token: 0x06000C97 RID: 3223 RVA: 0x000658F0 File Offset: 0x00063AF0
     public override void InitializeFPS()
     {
+        base.InitializeFPS();
     }
 
     // Token: 0x06000C98 RID: 3224 RVA: 0x000658F2 File Offset: 0x00063AF2
     public override void UpdateInput()
     {
+        // The held weapons go with the frame's bits; the clear flag drops coin, gear, missiles and van after it.
+        uint held = mControlFlags & ~kSpyHunterControlClearFlag;
+        if (userPressOil)
+            mControlFlags |= kSpyHunterControlOilSlick;
+        if (userPressSmoke)
+            mControlFlags |= kSpyHunterControlSmokeScreen;
+        if (userPressGun)
+            mControlFlags |= kSpyHunterControlMachineGuns;
+        UpdateJoystick();
+        UpdateICadeJoystick();
+        SpyHunter_UpdateWheel(0, mWheelPos);
+        SpyHunter_UpdatePedal(0, mPedalPos);
+        SpyHunter_UpdateControls(0, mControlFlags);
+        mControlFlags = held;
     }
 
     // Token: 0x06000C99 RID: 3225
     public override void UpdateEmulator()
     {
+        SpyHunter_RunForOneFrame();
+        bool highGear = SpyHunter_GetGearShift();
+        if (highGear != mHighGear)
+            Debug.Log("Spy Hunter gear: " + (highGear ? "high" : "low"));
+        mHighGear = highGear;
+        SpyHunter_GetLampState(mLampStates);
+        CheckSession();
+        CheckSpeed();
     }
 
     // Token: 0x06000C9A RID: 3226
     public override void UpdateAudio()
     {
+        SpyHunter_GetPlayedSounds(mEmuSoundEvents, mMaxSoundEvents);
+        PlayAudio();
     }
 
     // Token: 0x06000C9B RID: 3227
     public override void Render()
     {
+        SpyHunter_Render(mGameScreen.GetNativeTextureID(), TEXTURE_WIDTH, TEXTURE_HEIGHT);
     }
 
     // Token: 0x06000C9C RID: 3228 RVA: 0x00065C4D File Offset: 0x00063E4D
     private void CheckSession()
     {
+        byte[] state = new byte[8];
+        SpyHunter_ReadMemBlock(state, sessionAddress, state.Length);
+        bool session = state[0] != 0;
+        if (session && !isSessionActive)
+        {
+            Debug.Log("Spy Hunter session started");
+            PlayMusic0();
+        }
+        else if (!session && isSessionActive)
+        {
+            mSoundTracker.Kill(kMusicId);
+            EndSession(System.BitConverter.ToInt32(state, 4), ReportScore, ReadHighScoreTable);
+        }
+        isSessionActive = session;
     }
 
     // Token: 0x06000C9D RID: 3229 RVA: 0x00065C4F File Offset: 0x00063E4F
     private void CheckSpeed()
     {
+        // The first drive of a session shows how to steer.
+        if (isSessionActive && mPedalPos > 0 && !hasShownWheelMessage)
+            ShowWheelMessage();
     }
 
     // Token: 0x06000C9E RID: 3230 RVA: 0x00065C51 File Offset: 0x00063E51
     private void ReportScore(int score)
     {
+        ReportSessionScore(score);
     }
 
     // Token: 0x06000C9F RID: 3231 RVA: 0x00065C53 File Offset: 0x00063E53
@@ -210,51 +316,80 @@ internal class SpyHunter : EmuGameBase
     // Token: 0x06000CA0 RID: 3232 RVA: 0x00065C5D File Offset: 0x00063E5D
     private void PlayMusic0()
     {
+        PlayMusic(0);
     }
 
     // Token: 0x06000CA1 RID: 3233 RVA: 0x00065C5F File Offset: 0x00063E5F
     private void PlayMusic(int id)
     {
+        // The theme streams from Resources/spyhunt2/music<id>, looping on the music track.
+        AudioClip clip = Resources.Load(GameName + "/music" + id, typeof(AudioClip)) as AudioClip ?? new AudioClip { name = GameName + " music " + id };
+        mSoundTracker.Play(kMusicId, clip, true);
     }
 
     // Token: 0x06000CA2 RID: 3234
     public override void ConnectControls()
     {
+        base.ConnectControls();
+        UIButton button = null;
+        ReConnectButton("GasPedal", GasPedalDelegate, ref button);
+        ReConnectButton("Shifter", ShifterDelegate, ref button);
+        ReConnectButton("Oil", OilDelegate, ref button);
+        ReConnectButton("Missile", MissileDelegate, ref button);
+        ReConnectButton("Van", VanDelegate, ref button);
+        ReConnectButton("Smoke", SmokeDelegate, ref button);
+        ReConnectButton("MachineGun", MachineGunDelegate, ref button);
     }
 
     // Token: 0x06000CA3 RID: 3235
     public override void HideControls(bool hideControls)
     {
+        base.HideControls(hideControls);
     }
 
     // Token: 0x06000CA4 RID: 3236 RVA: 0x00065C61 File Offset: 0x00063E61
     private void ShowWheelMessage()
     {
+        hasShownWheelMessage = true;
+        mWheelMessage = GameObject.Find("WheelMessage") ?? new GameObject("WheelMessage");
+        mWheelMessage.SetActive(true);
+        UpdateWheelMessagePosition();
+        Observer.RegisterEvent("OrientationChange", (System.Action<ScreenOrientation>)UpdateWheelMessagePosition, this);
+        Invoke("HideWheelMessage", timeToShowWheelMessage);
+        Debug.Log("Spy Hunter: wheel message shown");
     }
 
     // Token: 0x06000CA5 RID: 3237 RVA: 0x00065C63 File Offset: 0x00063E63
     private void UpdateWheelMessagePosition(ScreenOrientation newOrientation)
     {
+        // Above the wheel in portrait, lower on the wider landscape screen.
+        mWheelMessage.transform.localPosition = newOrientation == ScreenOrientation.Portrait ? new Vector3(0f, -200f, 0f) : new Vector3(0f, -100f, 0f);
     }
 
     // Token: 0x06000CA6 RID: 3238 RVA: 0x00065C65 File Offset: 0x00063E65
     private void UpdateWheelMessagePosition()
     {
+        UpdateWheelMessagePosition(Screen.orientation);
     }
 
     // Token: 0x06000CA7 RID: 3239 RVA: 0x00065C67 File Offset: 0x00063E67
     private void HideWheelMessage()
     {
+        Observer.RemoveEvent("OrientationChange", (System.Action<ScreenOrientation>)UpdateWheelMessagePosition, this);
+        mWheelMessage.SetActive(false);
     }
 
     // Token: 0x06000CA8 RID: 3240
     public override void AddCoin()
     {
+        SpyHunter_AddCoin(0);
+        base.AddCoin();
     }
 
     // Token: 0x06000CA9 RID: 3241
     public override void PressStart()
     {
+        SpyHunter_PressStart(0);
     }
 
     // Token: 0x04001059 RID: 4185
@@ -310,4 +445,23 @@ internal class SpyHunter : EmuGameBase
 
     // Token: 0x04001072 RID: 4210
     private bool isSessionActive;
+
+    /// <summary>
+    /// The session flag, then the session's score (4 bytes little-endian) at sessionAddress + 4.
+    /// </summary>
+    private const int sessionAddress = 0xE200;
+
+    /// <summary>
+    /// One lamp a weapon: oil, missiles, van, smoke, machine guns.
+    /// </summary>
+    private const int kLamps = 5;
+
+    /// <summary>
+    /// The sound track id the music plays on, apart from the core's sound events.
+    /// </summary>
+    private const int kMusicId = -1;
+
+    private bool mHighGear;
+
+    private GameObject mWheelMessage;
 } // SpyHunter

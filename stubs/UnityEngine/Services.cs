@@ -45,6 +45,8 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
+        /// <summary>The device's acceleration, which the host sets.</summary>
+        public static Vector3 acceleration { get; set; }
         public static bool GetKeyDown(KeyCode key) { return false; }
     }
 

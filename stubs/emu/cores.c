@@ -8,7 +8,7 @@
 #include <stdlib.h>
 #include <string.h>
 
-enum { GAME_JOUST, GAME_DEFENDER, GAME_GAUNTLET, GAME_RAMPAGE, GAME_RBTAPPER };
+enum { GAME_JOUST, GAME_DEFENDER, GAME_GAUNTLET, GAME_RAMPAGE, GAME_RBTAPPER, GAME_SPYHUNTER, GAME_APB, GAME_ARCHRIVALS, GAME_NARC };
 
 typedef struct { int sessionAddress, scoreAddress, highScoreTableSize; } GameInfo;
 
@@ -18,13 +18,17 @@ static const GameInfo kGames[] = {
     /* GAUNTLET */ { 0x4000, 0x4004, 60 },
     /* RAMPAGE */  { 0xE000, 0xE004, 60 },
     /* RBTAPPER */ { 0xE100, 0xE104, 60 },
+    /* SPYHUNTER */{ 0xE200, 0xE204, 60 },
+    /* APB */      { 0x5000, 0x5004, 60 },
+    /* ARCHRIVALS */ { 0x6000, 0x6004, 60 },
+    /* NARC */     { 0x7000, 0x7004, 60 },
 };
 
 #define MAX_SOUNDS 64
 #define SESSION_FRAMES 600
 
 typedef struct {
-    int game, credits, session, score, frames, textureId, soundCount;
+    int game, credits, session, score, frames, textureId, soundCount, gear;
     unsigned controls[4];
     float pedal, wheel;
     unsigned char mem[0x10000];
@@ -77,7 +81,14 @@ static void core_read(Core *c, unsigned char *data, int address, int size)
 {
     for (int i = 0; i < size; i++) data[i] = c->mem[(address + i) & 0xFFFF];
 }
-static void core_controls(Core *c, int player, unsigned controls) { c->controls[player & 3] = controls; }
+/* Spy Hunter's shifter: each frame that holds the gear bit shifts. */
+#define SPYHUNTER_GEAR 0x10u
+
+static void core_controls(Core *c, int player, unsigned controls)
+{
+    c->controls[player & 3] = controls;
+    if (c->game == GAME_SPYHUNTER && player == 0 && (controls & SPYHUNTER_GEAR)) c->gear = !c->gear;
+}
 
 /* ---- One instance per game, no handle: the exports these games share ---- */
 #define SINGLE_CORE(Name, GAME) \
@@ -93,6 +104,8 @@ void Name##_AddCoin(int player) { core_add_coin(&core_##Name); } \
 void Name##_PressStart(int player) { core_press_start(&core_##Name); } \
 void Name##_GetPlayedSounds(int *data, int size) { core_played_sounds(&core_##Name, data, size); } \
 unsigned Name##_PeekControls(int player) { return core_##Name.controls[player & 3]; } \
+float Name##_PeekPedal(void) { return core_##Name.pedal; } \
+float Name##_PeekWheel(void) { return core_##Name.wheel; } \
 void Name##_PokeMem8(int address, unsigned char value) { core_##Name.mem[address & 0xFFFF] = value; }
 
 #define RENDER(Name) void Name##_Render(int textureID, int w, int h) { core_##Name.textureId = textureID; }
@@ -139,3 +152,50 @@ unsigned char Gauntlet_ReadMem8(GauntletUnit *u, int address) { return u->core.m
 unsigned char Gauntlet_ReadMemBlock(GauntletUnit *u, unsigned char *data, int address, int size) { core_read(&u->core, data, address, size); return size > 0 ? data[0] : 0; }
 unsigned Gauntlet_PeekControls(GauntletUnit *u, int player) { return u->core.controls[player & 3]; }
 int Gauntlet_PeekSlap(GauntletUnit *u) { return u->slap; }
+
+/* Spy Hunter: wheel and pedal, the gear, and one lamp a weapon (oil, missiles, van, smoke, guns),
+ * lit while its button is held in a session */
+SINGLE_CORE(SpyHunter, GAME_SPYHUNTER) RENDER(SpyHunter) READ_MEM_BLOCK(SpyHunter)
+ROM_UNSIZED(SpyHunter, InitAlpha) ROM_UNSIZED(SpyHunter, InitTiles) ROM_UNSIZED(SpyHunter, InitSprites) ROM_UNSIZED(SpyHunter, InitProgram)
+void SpyHunter_UpdatePedal(int player, int pos) { core_SpyHunter.pedal = (float)pos; }
+void SpyHunter_UpdateWheel(int player, float down) { core_SpyHunter.wheel = down; }
+int SpyHunter_GetGearShift(void) { return core_SpyHunter.gear; }
+void SpyHunter_GetLampState(int *data)
+{
+    for (int i = 0; i < 5; i++) data[i] = core_SpyHunter.session && (core_SpyHunter.controls[0] & (0x100u << i)) ? 1 : 0;
+}
+
+/* APB: layers drawn one a call, wheel as an int, pedal as a float, memory written a byte at a time */
+SINGLE_CORE(APB, GAME_APB)
+ROM(APB, LoadAlphaRom) ROM(APB, LoadPlayfieldRom) ROM(APB, LoadFixedCPU) ROM(APB, LoadPagedRom) ROM(APB, LoadMobRom)
+int APB_InitializeCPU(void) { return 1; }
+void APB_Render(int textureID, int layerID, int w, int h) { core_APB.textureId = textureID; }
+void APB_UpdatePedal(int player, float pos) { core_APB.pedal = pos; }
+void APB_UpdateWheel(int player, int down) { core_APB.wheel = (float)down; }
+int APB_ReadMemBlock(unsigned char *data, int address, int size) { core_read(&core_APB, data, address, size); return 1; }
+int APB_WriteMem8(unsigned char data, int address) { core_APB.mem[address & 0xFFFF] = data; return 1; }
+
+/* NARC: EEROM, image and program ROMs */
+SINGLE_CORE(Narc, GAME_NARC) RENDER(Narc) READ_MEM_BLOCK(Narc)
+ROM(Narc, InitializeEerom) ROM(Narc, InitializeImageRom) ROM(Narc, InitializeRom)
+int Narc_InitializeCPU(void) { return 1; }
+
+/* Arch Rivals: a handle per instance, background and foreground drawn apart, memory read and written in blocks */
+void *ArchRivals_Initialize(int w, int h) { Core *c = malloc(sizeof *c); core_init(c, GAME_ARCHRIVALS); return c; }
+void ArchRivals_Dispose(Core *c) { free(c); }
+void ArchRivals_SkipStartup(Core *c) { }
+int ArchRivals_InitializeRom(Core *c, const unsigned char *data, int size) { return data != NULL && size > 0; }
+int ArchRivals_InitializeGfx(Core *c, const unsigned char *data, int size) { return data != NULL && size > 0; }
+void ArchRivals_RenderBackground(Core *c, int textureID, int w, int h) { c->textureId = textureID; }
+void ArchRivals_RenderForeground(Core *c, int textureID, int w, int h) { c->textureId = textureID; }
+void ArchRivals_RunForOneFrame(Core *c) { core_run_frame(c); }
+void ArchRivals_UpdateControls(Core *c, int player, unsigned controls) { core_controls(c, player, controls); }
+void ArchRivals_AddCoin(Core *c, int player) { core_add_coin(c); }
+void ArchRivals_PressStart(Core *c, int player) { core_press_start(c); }
+void ArchRivals_GetPlayedSounds(Core *c, int *data, int size) { core_played_sounds(c, data, size); }
+void ArchRivals_ReadMemBlock(Core *c, unsigned char *data, int address, int size) { core_read(c, data, address, size); }
+void ArchRivals_WriteMemBlock(Core *c, const unsigned char *data, int address, int size)
+{
+    for (int i = 0; i < size; i++) c->mem[(address + i) & 0xFFFF] = data[i];
+}
+unsigned ArchRivals_PeekControls(Core *c, int player) { return c->controls[player & 3]; }

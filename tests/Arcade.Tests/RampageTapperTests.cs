@@ -14,10 +14,7 @@ public class RampageTapperTests
     {
         Scene.Fresh();
         GameCenterBinding.Reset();
-        Scene.Roms(game, "tiles.rom", "sprites.rom", "program.rom");
-        Scene.LoadGame(scene);
-        Scene.Press("ButtonAddCoin");
-        GameObject.Find("Emulator").SendMessage("PressStart");
+        Scene.StartSession(scene, game, "tiles.rom", "sprites.rom", "program.rom");
     }
 
     [Fact]

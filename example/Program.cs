@@ -24,7 +24,7 @@ static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             try { Run(words); }
-            catch (Exception e) { Console.WriteLine("command failed: " + line + ": " + e.Message); }
+            catch (Exception e) { Console.WriteLine("command failed: " + line + ": " + (e.InnerException ?? e)); }
         }
         Engine.Reset();
         PlayerPrefs.Save();
@@ -79,12 +79,13 @@ static class Program
 }
 
 /// <summary>The scenes as the engine would load them from their scene files.</summary>
-static class Scenes
+public static class Scenes
 {
     public static void Build(string name)
     {
         Debug.Log("Scene " + name + " loaded");
         if (G.GetCoreGameDef(name) != null) BuildGame();
+        else if (name == "Arcade") BuildArcade();
     }
 
     // A game scene: its camera, cabinet art, the scene controller and the Game Center handler.
@@ -94,5 +95,70 @@ static class Scenes
         new GameObject("Cabinet").AddComponent<MeshRenderer>();
         new GameObject("GameSceneController").AddComponent<GameSceneController>();
         new GameObject("GameCenter").AddComponent<GameCenterHandler>();
+    }
+
+    // The arcade: the controller with its screens and music, the camera man that walks between the
+    // machines, the machines, the redemption counter and an unlock. Prefabs and clips are blank
+    // placeholders; the screens' prefabs are kept inactive, as assets are.
+    static void BuildArcade()
+    {
+        string[] machines = { "Atari", "Galaga", "SkeeBall" };
+        string[] scenes = { "Gauntlet", "Joust", "Defender" };
+        string[] clips = { "Atari\tWalk mesh 0", "Galaga\tWalk mesh 0", "SkeeBall mirrorWalk 0" };
+        new GameObject("GUICamera").AddComponent<Camera>();
+        new GameObject("GameCenter").AddComponent<GameCenterHandler>();
+
+        GameObject cameraMan = new GameObject("CameraMan");
+        new GameObject("Main Camera").AddComponent<Camera>().transform.parent = cameraMan.transform;
+        cameraMan.AddComponent<FirstPersonController>();
+        cameraMan.AddComponent<TouchControlFirstPersonController>();
+        cameraMan.AddComponent<Rigidbody>().isKinematic = true;
+        Animation walk = cameraMan.AddComponent<Animation>();
+        foreach (string clip in clips) walk.AddClip(new AnimationClip { name = clip, length = 2f }, clip);
+        CameraController cameraController = cameraMan.AddComponent<CameraController>();
+        cameraController.MachineNames = machines;
+        cameraController.lookAtTargets = new Transform[machines.Length];
+        GameObject inspectBar = new GameObject("InspectModeControls");
+        foreach (string button in new[] { "Play", "StartMiniGame", "GameCenter", "Leave" })
+            new GameObject(button).AddComponent<UIButton>().transform.parent = inspectBar.transform;
+        inspectBar.SetActive(false);
+        cameraController.InspectModeControls = inspectBar;
+
+        for (int i = 0; i < machines.Length; i++)
+        {
+            GameObject machine = new GameObject(machines[i]);
+            machine.transform.position = new Vector3(4f * i, 0f, 3f);
+            EmulatorLauncher launcher = machine.AddComponent<EmulatorLauncher>();
+            launcher.SceneName = scenes[i];
+            launcher.myName = machines[i];
+            launcher.Gallery = new GameObject(machines[i] + "Gallery");
+            launcher.Gallery.transform.parent = machine.transform;
+            GameObject stop = new GameObject(machines[i] + "Stop");
+            stop.transform.position = new Vector3(4f * i, 1.7f, 1f);
+            cameraController.lookAtTargets[i] = stop.transform;
+        }
+        new GameObject("RedemptionCounter").AddComponent<RedemptionCounter>().myName = "RedemptionCounter";
+        new GameObject("JoustUnlock").AddComponent<ArcadeUnlockable>().type = "Joust";
+        new GameObject("PlayerHud").AddComponent<PlayerHud>().myPlayer = cameraController;
+
+        ArcadeSceneController arcade = new GameObject("ArcadeSceneController").AddComponent<ArcadeSceneController>();
+        GameObject start = new GameObject("GameStart");
+        start.transform.position = new Vector3(0f, 1.7f, -6f);
+        Serialized(arcade, "cameraGameStartTransform", start.transform);
+        foreach (string screen in new[] { "titleLandscape", "titlePortrait", "mainMenuPortrait", "mainMenuLandscape", "unlockablesScreen",
+            "scrollViewScreen", "firstPersonViewScreen", "gamesList", "creditsScreen", "unlockExamine", "iapShopLandscape" })
+        {
+            GameObject prefab = new GameObject(char.ToUpper(screen[0]) + screen.Substring(1));
+            prefab.SetActive(false);
+            Serialized(arcade, screen + "Prefab", prefab);
+        }
+        foreach (string clip in new[] { "backgroundAudioClip", "titleAudioClip", "tapToStartClip" })
+            Serialized(arcade, clip, new AudioClip { name = clip });
+    }
+
+    // A serialized field, set as the scene file sets it.
+    static void Serialized(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 }

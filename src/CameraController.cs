@@ -23,16 +23,18 @@ public class CameraController : MonoBehaviour
     public float rotationMagnitudeY;
 #endregion
 #region Flags
-    public bool IsInspecting { get; private set; }
+    public bool IsInspecting { get; set; }
     
 	public bool InteractionEnabled { get; set; }
 #endregion
 #region Properties
-	public InspectableObject InspectedObject { get; private set; }
+	public InspectableObject InspectedObject { get; set; }
 #endregion
 	// Use this for initialization
 	void Start ()
 	{
+		mInspectModeControls = InspectModeControls;
+		mPlayerBody = gameObject;
 		// Make sure object is disabled
 		DeactiveInspectMode();
 		
@@ -174,17 +176,44 @@ public class CameraController : MonoBehaviour
 		if( mInspectModeControls.GetComponent< InspectModeControlScript >() == null )
 			mInspectModeControls.AddComponent< InspectModeControlScript >();
 		
+		AddInspectBarButtons();
 		mInspectModeControls.GetComponent< InspectModeControlScript >().RedoControls();
     	this.CancelInvoke( "CreateInspectedControls" ); 
 	}
 
 	private void AddInspectBarButtons() {
+		SetupInspectModeControlButton( "Play", null, "LaunchCurrentGame", POINTER_INFO.INPUT_EVENT.RELEASE, false );
+		SetupInspectModeControlButton( "StartMiniGame", null, "StartMiniGameSession", POINTER_INFO.INPUT_EVENT.RELEASE, false );
+		SetupInspectModeControlButton( "GameCenter", null, "DisplayGameCenterForCurrentEmulator", POINTER_INFO.INPUT_EVENT.RELEASE, false );
+		SetupInspectModeControlButton( "Leave", null, "InspectModeConfirmExit", POINTER_INFO.INPUT_EVENT.RELEASE, false );
+		// Each inspected object keeps the buttons that apply to it.
+		if( !(InspectedObject is EmulatorLauncher) ) {
+			HideInspectModeControlButton( "Play" );
+			HideInspectModeControlButton( "GameCenter" );
+		}
+		if( !(InspectedObject is InspectableMiniGame) )
+			HideInspectModeControlButton( "StartMiniGame" );
 	}
 
 	private void SetupInspectModeControlButton( string buttonName, EZInputDelegate ezInputDelegate, string methodToInvoke, POINTER_INFO.INPUT_EVENT inputEvent, bool repeat ) {
+		// A button without its own delegate runs methodToInvoke on inputEvent.
+		Transform button = mInspectModeControls.transform.Find( buttonName );
+		if( button == null )
+			return;
+		button.gameObject.SetActive( true );
+		if( ezInputDelegate == null ) {
+			ezInputDelegate = delegate( ref POINTER_INFO ptr ) {
+				if( ptr.evt == inputEvent )
+					SendMessage( methodToInvoke );
+			};
+		}
+		button.GetComponent< UIButton >().SetInputDelegate( ezInputDelegate );
 	}
 
 	private void HideInspectModeControlButton( string buttonName ) {
+		Transform button = mInspectModeControls.transform.Find( buttonName );
+		if( button != null )
+			button.gameObject.SetActive( false );
 	}
 
     private void ReportRotateCW( ref POINTER_INFO info ) {
@@ -235,6 +264,9 @@ public class CameraController : MonoBehaviour
 	public void LaunchCurrentGame() {		
 		// Enable mouse control again
     	GetComponent<TouchControlFirstPersonController>().DisableTouchControl();
+		EmulatorLauncher launcher = InspectedObject as EmulatorLauncher;
+		if( launcher != null )
+			launcher.StartGame();
 	}
 	
 	public void DisplayGameCenterForCurrentEmulator() {

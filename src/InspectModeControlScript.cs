@@ -4,6 +4,7 @@ public class InspectModeControlScript : MonoBehaviour
 {
 	public void RedoControls()
 	{
+		gameObject.SetActive(true);
 	}
 
 	public void ToggleLeaveMachineMode(bool leaving)

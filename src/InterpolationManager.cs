@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// Runs the interpolations added to it.
+/// Runs the interpolations added to it, each from the time it was added until it has finished.
 /// </summary>
 public class InterpolationManager
 {
@@ -9,7 +10,20 @@ public class InterpolationManager
 
 	public static InterpolationManager Instance { get { return msInstance; } }
 
+	private List<Interpolation> mRunning = new List<Interpolation>();
+
+	public List<Interpolation> Running
+	{
+		get
+		{
+			mRunning.RemoveAll(i => i.Finished);
+			return mRunning;
+		}
+	}
+
 	public void AddInterpolation(Interpolation interpolation)
 	{
+		interpolation.startTime = Time.time;
+		Running.Add(interpolation);
 	}
 }

@@ -8,4 +8,9 @@ public class PlayerHud : MonoBehaviour
 	public static PlayerHud instance;
 
 	public MonoBehaviour myPlayer;
+
+	void Awake()
+	{
+		instance = this;
+	}
 }

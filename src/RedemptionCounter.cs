@@ -9,12 +9,12 @@ public class RedemptionCounter : InspectableObject {
 
 	protected override void OnEnterInspection()
 	{
-
+		Arcade.GlobalState.SetStateToUnlockables();
 	}
 
 	protected override void OnExitInspection()
-	{	
-		
+	{
+		Arcade.GlobalState.SetStateToArcade();
 	}
 
 }

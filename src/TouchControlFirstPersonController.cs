@@ -4,5 +4,6 @@ public class TouchControlFirstPersonController : MonoBehaviour
 {
 	public void DisableTouchControl()
 	{
+		enabled = false;
 	}
 }

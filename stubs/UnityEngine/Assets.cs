@@ -72,6 +72,16 @@ namespace UnityEngine
             get { return mPlaying && !mPaused && clip != null && (loop || Time.time - mStartTime < clip.length); }
         }
 
+        /// <summary>Plays the clip once from a new object at the position.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject one = new GameObject("One shot audio");
+            one.transform.position = position;
+            AudioSource source = one.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+        }
+
         public void Play()
         {
             if (clip == null) return;
@@ -97,7 +107,40 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
     }
 
-    public class Animation : Behaviour { }
+    /// <summary>An animation clip: a length in seconds and no curves.</summary>
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public class AnimationState
+    {
+        public AnimationClip clip;
+        public float speed = 1f;
+        public float normalizedTime;
+        public float length { get { return clip.length; } }
+    }
+
+    /// <summary>Plays its clips by name: the playing one advances by its speed each frame until it
+    /// reaches an end; nothing moves.</summary>
+    public class Animation : Behaviour
+    {
+        readonly Dictionary<string, AnimationState> mStates = new Dictionary<string, AnimationState>();
+        AnimationState mPlaying;
+
+        public void AddClip(AnimationClip clip, string newName) { mStates[newName] = new AnimationState { clip = clip }; }
+        public AnimationState this[string name] { get { return mStates.TryGetValue(name, out AnimationState state) ? state : null; } }
+        public bool isPlaying { get { return mPlaying != null; } }
+        public bool Play(string name) { mPlaying = this[name]; return mPlaying != null; }
+        public void Stop() { mPlaying = null; }
+
+        void Update()
+        {
+            if (mPlaying == null) return;
+            mPlaying.normalizedTime += mPlaying.speed * Time.deltaTime / mPlaying.length;
+            if (mPlaying.normalizedTime >= 1f || mPlaying.normalizedTime <= 0f) mPlaying = null;
+        }
+    }
 
     public class Collider : Component
     {
@@ -130,11 +173,14 @@ namespace UnityEngine
         Vector3 mForce;
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
+        /// <summary>A kinematic body is moved by its scripts only.</summary>
+        public bool isKinematic { get; set; }
 
         public void AddForce(Vector3 force) { mForce = mForce + force; }
 
         internal void Step(float dt)
         {
+            if (isKinematic) return;
             velocity = velocity + (mForce / mass + Physics.gravity) * dt;
             mForce = Vector3.zero;
             transform.position = transform.position + velocity * dt;

@@ -33,6 +33,7 @@ namespace UnityEngine
             Time.time = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            Application.loadedLevelName = "";
         }
 
         /// <summary>
@@ -76,11 +77,25 @@ namespace UnityEngine
             Time.frameCount++;
         }
 
-        /// <summary>Sends a message, as the engine would, to every behaviour of the object.</summary>
+        /// <summary>Sends a message, as the engine would, to every behaviour of the object. The host's
+        /// words become the parameters' types: an object by its name, an enum member, a whole number.</summary>
         public static void Send(GameObject target, string method, params object[] args)
         {
             foreach (Behaviour b in target.components.OfType<Behaviour>().ToList())
-                if (b.enabled && !b.destroyed) b.Message(method, args);
+            {
+                MethodInfo m = FindMessage(b.GetType(), method, args.Length);
+                if (m == null || !b.enabled || b.destroyed) continue;
+                ParameterInfo[] parameters = m.GetParameters();
+                b.Message(method, args.Select((a, i) => i < parameters.Length ? Convert(a, parameters[i].ParameterType) : a).ToArray());
+            }
+        }
+
+        static object Convert(object value, Type type)
+        {
+            if (value == null || type.IsInstanceOfType(value)) return value;
+            if (type == typeof(GameObject)) return GameObject.Find(value.ToString());
+            if (type.IsEnum) return Enum.Parse(type, value.ToString());
+            return System.Convert.ChangeType(value, type);
         }
 
         static IEnumerable<Behaviour> Live()

@@ -19,6 +19,11 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
 
+        public static Object FindObjectOfType(Type type)
+        {
+            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+        }
+
         public static Object Instantiate(Object original)
         {
             if (original is GameObject go) return go.Clone(null);

@@ -72,13 +72,19 @@ namespace UnityEngine
             set { mStreaming = value; }
         }
 
-        public static string loadedLevelName { get; private set; } = "";
+        public static string loadedLevelName { get; internal set; } = "";
 
+        /// <summary>The scene's objects are replaced by the named scene's; when a scene was loaded
+        /// before, the new scene's behaviours then get OnLevelWasLoaded (the first scene gets none).</summary>
         public static void LoadLevel(string name)
         {
+            bool levelBefore = loadedLevelName != "";
             Engine.Reset();
             loadedLevelName = name;
             if (Engine.SceneBuilder != null) Engine.Load(() => Engine.SceneBuilder(name));
+            if (levelBefore)
+                foreach (Behaviour b in Engine.objects.SelectMany(o => o.components.OfType<Behaviour>()).ToList())
+                    if (b.enabled && b.awoken && !b.destroyed) b.Message("OnLevelWasLoaded", 0);
         }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }

@@ -51,6 +51,8 @@ static class Program
                 break;
             case "stick": Joystick.hostPosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0f); break;
             case "load": Application.LoadLevel(w[1]); Engine.RunFrame(); break;
+            case "collide": Engine.Send(Find(w[1]), "OnCollisionEnter", new Collision(Find(w[2]))); Engine.RunFrame(); break;
+            case "trigger": Engine.Send(Find(w[1]), "OnTriggerEnter", Find(w[2]).collider); Engine.RunFrame(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
         }
     }
@@ -137,6 +139,8 @@ public static class Scenes
             stop.transform.position = new Vector3(4f * i, 1.7f, 1f);
             cameraController.lookAtTargets[i] = stop.transform;
         }
+        BuildPoolTable(GameObject.Find("Atari").transform);
+        BuildSkeeBallMachine(GameObject.Find("SkeeBall").transform);
         new GameObject("RedemptionCounter").AddComponent<RedemptionCounter>().myName = "RedemptionCounter";
         new GameObject("JoustUnlock").AddComponent<ArcadeUnlockable>().type = "Joust";
         new GameObject("PlayerHud").AddComponent<PlayerHud>().myPlayer = cameraController;
@@ -152,13 +156,136 @@ public static class Scenes
             prefab.SetActive(false);
             Serialized(arcade, screen + "Prefab", prefab);
         }
-        foreach (string clip in new[] { "backgroundAudioClip", "titleAudioClip", "tapToStartClip" })
-            Serialized(arcade, clip, new AudioClip { name = clip });
+        Clips(arcade, "backgroundAudioClip", "titleAudioClip", "tapToStartClip");
+    }
+
+    // The pool table: sixteen balls racked on the table, its walls and six pockets, the pool gui and
+    // the force arrow.
+    static void BuildPoolTable(Transform machine)
+    {
+        PoolMiniGame pool = MiniGame<PoolMiniGame>(machine, "PoolTable", new Vector3(0f, 0f, 4f));
+        GameObject table = pool.gameObject;
+        pool.tableCenter = table.transform;
+        pool.minForce = 50f; pool.maxForce = 400f; pool.hittingStrength = 2f; pool.timeForBallToSink = 0.5f;
+        pool.minDistanceFromFocus = 1f; pool.maxDistanceFromFocus = 3f; pool.minHeightFromFocus = 0.5f; pool.maxHeightFromFocus = 1.5f;
+        pool.minPitch = 30f; pool.maxPitch = 60f; pool.yawDeltaSensitivity = 0.1f; pool.distanceDeltaSensitivity = 0.01f; pool.cameraLerpTime = 0.5f;
+        pool.alphaValueFull = 1f; pool.alphaValueGone = 0.3f;
+        Clips(pool, "HitBallAudioClip", "SinkAudioClip", "HitWallClip", "RackingBallClip", "CongratulationsClip", "YouLoseClip");
+        GameObject[] walls = new GameObject[4];
+        string[] wallNames = { "NorthWall", "SouthWall", "WestWall", "EastWall" };
+        for (int i = 0; i < 4; i++) (walls[i] = new GameObject(wallNames[i])).transform.parent = table.transform;
+        pool.northWall = walls[0]; pool.southWall = walls[1]; pool.westWall = walls[2]; pool.eastWall = walls[3];
+        for (int i = 1; i <= 6; i++)
+        {
+            GameObject pocket = new GameObject("Pocket" + i);
+            pocket.AddComponent<Collider>();
+            pocket.transform.parent = table.transform;
+            pocket.transform.localPosition = new Vector3(i % 2 == 0 ? 0.8f : -0.8f, 0f, ((i - 1) / 2 - 1) * 1.4f);
+        }
+        for (int i = 0; i < 16; i++)
+        {
+            GameObject ball = new GameObject(i == 0 ? "CueBall" : "Ball" + i);
+            ball.transform.parent = table.transform;
+            ball.transform.localPosition = i == 0 ? new Vector3(0f, 0.05f, -0.7f) : new Vector3((i % 5 - 2) * 0.1f, 0.05f, 0.5f + i / 5 * 0.1f);
+            ball.AddComponent<Collider>();
+            Rigidbody body = ball.AddComponent<Rigidbody>();
+            body.useGravity = false;
+            body.drag = 2f;
+            ball.AddComponent<PoolBall>().number = i;
+        }
+        GameObject gui = new GameObject("PoolGui");
+        gui.SetActive(false);
+        gui.AddComponent<PoolGui>();
+        for (int i = 1; i < 16; i++) new GameObject("Ball" + i).transform.parent = gui.transform;
+        pool.poolGuiPrefab = gui;
+        pool.forceArrow = new GameObject("ForceArrow").AddComponent<Arrow>();
+        pool.touchCollider = table.AddComponent<Collider>();
+    }
+
+    // The skee-ball machine: its screen's touch collider, the ball it rolls, the buckets (CORE
+    // triggers, their score the material's name), the nine gui balls and the nine on the machine.
+    static void BuildSkeeBallMachine(Transform machine)
+    {
+        SkeeBallMiniGame game = MiniGame<SkeeBallMiniGame>(machine, "SkeeBallMachine", new Vector3(0f, 0f, 1f));
+        GameObject skee = game.gameObject;
+        game.minForce = 100f; game.maxForce = 500f; game.xOriginClamp = 0.2f; game.baseHorizForce = 10f; game.resetTime = 1f;
+        Clips(game, "StartGameAudioClip", "RollClip", "StartAudioClip", "StartAudioClip2", "EndAudioClip");
+        GameObject screen = new GameObject("screen_touch_collider_landscape");
+        screen.transform.parent = skee.transform;
+        screen.transform.position = new Vector3(10f, 2f, 5f);
+        screen.AddComponent<Collider>();
+        game.GameArea = screen;
+
+        GameObject ball = new GameObject("SkeeBallBall");
+        ball.transform.parent = skee.transform;
+        ball.AddComponent<Collider>();
+        ball.AddComponent<Rigidbody>();
+        ball.AddComponent<AudioSource>();
+        SkeeBall skeeBall = ball.AddComponent<SkeeBall>();
+        skeeBall.resetTime = 1f;
+        Clips(skeeBall, "HitAudioClip", "Score10Clip", "Score20Clip", "Score30Clip", "Score40Clip", "Score50Clip", "Score100Clip");
+        ball.SetActive(false);
+        game.skeeBall = ball;
+        foreach (int score in new[] { 10, 20, 30, 40, 50, 100 })
+        {
+            GameObject bucket = new GameObject("Bucket" + score);
+            bucket.transform.parent = skee.transform;
+            GameObject core = new GameObject("CORE");
+            core.transform.parent = bucket.transform;
+            core.AddComponent<Collider>();
+            core.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = score.ToString() };
+        }
+
+        GameObject guiBalls = new GameObject("SkeeBallGui");
+        guiBalls.SetActive(false);
+        GameObject holder = new GameObject("BallHolder");
+        holder.transform.parent = skee.transform;
+        SkeeBallMachineBallHolder holderBalls = holder.AddComponent<SkeeBallMachineBallHolder>();
+        holderBalls.balls = new GameObject[9];
+        for (int i = 0; i < 9; i++)
+        {
+            GameObject guiBall = new GameObject("GuiBall" + i);
+            guiBall.AddComponent<MeshRenderer>();
+            guiBall.transform.parent = guiBalls.transform;
+            (holderBalls.balls[i] = new GameObject("MachineBall" + i)).AddComponent<MeshRenderer>();
+            holderBalls.balls[i].transform.parent = holder.transform;
+        }
+        game.skeeBallGui = guiBalls;
+
+        GameObject emulator = new GameObject("SkeeBallEmulator");
+        emulator.transform.parent = skee.transform;
+        GalagaEmulator galaga = emulator.AddComponent<GalagaEmulator>();
+        galaga.galagaGame = "skeeball";
+        galaga.MachineControls = new GameObject("MachineControls");
+        galaga.MachineControls.AddComponent<HideMachineControls>();
+        galaga.portraitUI = new GameObject("PortraitUI");
+        new GameObject("PortraitControls").AddComponent<ControlsHiderPortrait>().transform.parent = galaga.portraitUI.transform;
+        galaga.KeyboardInputObject = new GameObject("KeyboardInput");
+        galaga.KeyboardInputObject.AddComponent<UIControlKeyboard>();
+        game.galagaEmulator = galaga;
+    }
+
+    // A mini-game's machine at the machine stop, with its audio source.
+    static T MiniGame<T>(Transform machine, string name, Vector3 offset) where T : InspectableMiniGame, new()
+    {
+        GameObject game = new GameObject(name);
+        game.transform.parent = machine;
+        game.transform.position = machine.position + offset;
+        game.AddComponent<AudioSource>();
+        T miniGame = game.AddComponent<T>();
+        miniGame.myName = name;
+        return miniGame;
+    }
+
+    // Blank audio clips, each named like its field.
+    static void Clips(object target, params string[] fields)
+    {
+        foreach (string field in fields) Serialized(target, field, new AudioClip { name = field });
     }
 
     // A serialized field, set as the scene file sets it.
     static void Serialized(object target, string field, object value)
     {
-        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 }

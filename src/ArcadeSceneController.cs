@@ -673,7 +673,7 @@ public class ArcadeSceneController : MonoBehaviour {
 	/// Updates machine when we leave
 	/// </summary>
 	public void OnLeaveMachine() {
-		UpdateActiveMachine(machineNames[activeMachineIndex]);
+		SnapToMachine();
 		UpdateHighScoreButton();
 	}
 	

@@ -4,5 +4,6 @@ public class ControlsHiderPortrait : MonoBehaviour
 {
 	public void HideRemoteControlButtons(bool hide)
 	{
+		gameObject.SetActive(!hide);
 	}
 }

@@ -12,5 +12,9 @@ public class GalagaEmulator : MonoBehaviour
 
 	public void StartGamePlay()
 	{
+		// The machine's mini-game sits beside this object under the machine.
+		InspectableMiniGame game = transform.parent.GetComponentInChildren<InspectableMiniGame>();
+		game.galagaInitialized = true;
+		game.StartGameSession();
 	}
 }

@@ -40,5 +40,8 @@ public abstract class InspectableMiniGame : InspectableObject
 
 	protected void ActivateInput()
 	{
+		// The game's own OnInput gets the touch gestures, once, however often input is activated.
+		Messager.UnsubscribeAll(this);
+		Messager.Subscribe(this, Messaging.TOUCH_GESTURE, info => SendMessage("OnInput", info));
 	}
 }

@@ -18,8 +18,10 @@ public static class Messager
 		msSubscribers.RemoveAll(s => s.Key == subscriber);
 	}
 
+	// A destroyed engine object gets no more messages.
 	public static void Send(Messaging message, POINTER_INFO info)
 	{
+		msSubscribers.RemoveAll(s => s.Key is UnityEngine.Object && !(UnityEngine.Object)s.Key);
 		foreach (var s in msSubscribers.ToArray())
 			if (s.Value.Key == message)
 				s.Value.Value(info);

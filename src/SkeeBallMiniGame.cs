@@ -25,7 +25,7 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 	private float mStartingX = 0;
 	
 	/// <summary>
-	/// Starts at nine; ResetGame restores it, and no code shown here decreases it.
+	/// Starts at nine; ResetGame restores it, and each roll takes one.
 	/// </summary>
 	private int numBallsLeft = startingNumberOfBalls;
 	public int NumBallsLeft {
@@ -50,8 +50,18 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 	// Gui balls
 	private GameObject mCurrGuiBalls = null;
 	private int mActiveBalls;
+	// Whether a press has taken a ball that the next drag rolls.
+	private bool mBallInHand;
 	
 	protected override void OnEnterInspection() {
+		if (ScreenLayoutManager.Instance.UseLandscapeLayout()) {
+			galagaEmulator.MachineControls.GetComponent<HideMachineControls>().HideRemoteControlButtons(false);
+		} else {
+			ControlsHiderPortrait chp = galagaEmulator.portraitUI.GetComponentInChildren< ControlsHiderPortrait >();
+			if (chp != null)
+				chp.HideRemoteControlButtons( false );
+		}
+		ActivateInput();
 	}
 	
 	protected override void OnExitInspection() {
@@ -76,9 +86,14 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 	
 	public override void ShowHelp() {}
 	
-	public override void EnableInput() {}
+	public override void EnableInput() {
+		ActivateInput();
+	}
 	
-	public override void DisableInput() {}
+	public override void DisableInput() {
+		Messager.UnsubscribeAll(this);
+		mBallInHand = false;
+	}
 
     private void OnInput(POINTER_INFO info)
     {
@@ -103,6 +118,8 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 
     private void OnInputPress(POINTER_INFO info)
     {
+    	// A press takes the next ball, while there are balls left.
+    	mBallInHand = numBallsLeft > 0;
     }
 
     private void OnInputTap(POINTER_INFO info)
@@ -114,6 +131,22 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 
     private void OnInputDrag(POINTER_INFO info)
     {
+    	if (!mBallInHand)
+    		return;
+    	mBallInHand = false;
+
+    	// The drag's sideways move shifts where the ball starts, within xOriginClamp; its length up the
+    	// screen is the roll's force, between the least and the most.
+    	float x = mStartingX + Mathf.Clamp(info.deltaPos.x / Screen.width, -xOriginClamp, xOriginClamp);
+    	float force = Mathf.Clamp(info.deltaPos.y, minForce, maxForce);
+    	GameObject ball = Instantiate(skeeBall) as GameObject;
+    	ball.SetActive(true);
+    	ball.transform.position = new Vector3(x, mStartingHeight, skeeBall.transform.position.z);
+    	ball.GetComponent<SkeeBall>().GameOwner = this;
+    	ball.rigidbody.AddForce(new Vector3(baseHorizForce * (x - mStartingX), 0f, force));
+    	audio.PlayOneShot(RollClip);
+    	--numBallsLeft;
+    	Debug.Log("Skee-ball: rolled with force " + force + ", " + numBallsLeft + " balls left");
     }
 
     private void OnInputRelease(POINTER_INFO info)
@@ -122,6 +155,7 @@ public class SkeeBallMiniGame : InspectableMiniGame {
         // the raycast distance.
         if (GameArea.collider.Raycast(info.cameraRay, out mHit, GALAGA_GAME_RAYCAST_DISTANCE))
         {
+            mHitObject = mHit.collider.gameObject;
             if (mHitObject.name == "screen_touch_collider_landscape")
             {
                 // The landscape collider starts play only in landscape layout, while the portrait
@@ -165,12 +199,14 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 		
 		// Create balls in gui display
 		mCurrGuiBalls = Instantiate(skeeBallGui) as GameObject;
+		mCurrGuiBalls.SetActive(true);
 		// Every ball in the new gui copy is shown, so the display starts full whatever state the
 		// prefab was saved in.
 		MeshRenderer[] balls = mCurrGuiBalls.GetComponentsInChildren<MeshRenderer>();
 		foreach(MeshRenderer ball in balls) {
 			ball.enabled = true;
 		}
+		mActiveBalls = balls.Length;
 		
 		// Update number of balls left on side of machine
 		numBallsLeft = startingNumberOfBalls;
@@ -190,6 +226,8 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 	private void EndGame() {
 		// Play the end audio clip
 		audio.PlayOneShot(EndAudioClip);
+		DisableInput();
+		Debug.Log("Skee-ball: game over, score " + currentScore);
 	}
 	
 	/// <summary>
@@ -211,9 +249,10 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 					smbh.balls[mActiveBalls - 1].GetComponent<MeshRenderer>().enabled = false;
 			}
   			
-			// mActiveBalls is never set in the code shown, so it keeps its default of zero until
-			// something else assigns it.
+			// mActiveBalls starts at the gui's ball count when ResetGame creates the gui balls.
 			--mActiveBalls;
+			if (mActiveBalls == 0)
+				EndGame();
 		}
 	}
 	

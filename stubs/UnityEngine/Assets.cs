@@ -175,13 +175,16 @@ namespace UnityEngine
         public float mass { get; set; } = 1f;
         /// <summary>A kinematic body is moved by its scripts only.</summary>
         public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        /// <summary>Each second the velocity loses this share of itself.</summary>
+        public float drag { get; set; }
 
         public void AddForce(Vector3 force) { mForce = mForce + force; }
 
         internal void Step(float dt)
         {
             if (isKinematic) return;
-            velocity = velocity + (mForce / mass + Physics.gravity) * dt;
+            velocity = (velocity + (mForce / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt) * Mathf.Clamp01(1f - drag * dt);
             mForce = Vector3.zero;
             transform.position = transform.position + velocity * dt;
         }

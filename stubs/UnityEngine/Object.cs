@@ -46,6 +46,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             gameObject.SendMessage(method, value, options);
@@ -88,6 +89,11 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -176,9 +182,14 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + method + " has no receiver on " + name);
         }
 
+        /// <summary>An active object by its name, or by its path from a root object ("Table/Pocket1").</summary>
         public static GameObject Find(string name)
         {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            int slash = name.IndexOf('/');
+            if (slash < 0) return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            GameObject root = Engine.objects.FirstOrDefault(o => o.name == name.Substring(0, slash) && o.transform.parent == null && o.activeInHierarchy);
+            Transform found = root == null ? null : root.transform.Find(name.Substring(slash + 1));
+            return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
         }
 
         internal GameObject Clone(Transform parent)
@@ -259,9 +270,13 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
 
+        /// <summary>A child by its name, or a descendant by its path ("Balls/Ball1").</summary>
         public Transform Find(string childName)
         {
-            return children.FirstOrDefault(c => c.gameObject.name == childName);
+            Transform at = this;
+            foreach (string part in childName.Split('/'))
+                if ((at = at.children.FirstOrDefault(c => c.gameObject.name == part)) == null) return null;
+            return at;
         }
 
         internal void CopyFrom(Transform other)

@@ -5,7 +5,7 @@ using Xunit;
 // J7-J10 through the arcade scene as the start builds it.
 public class ArcadeSceneTests
 {
-    static ArcadeSceneController LoadArcade()
+    internal static ArcadeSceneController LoadArcade()
     {
         Scene.Fresh();
         Engine.SceneBuilder = Scenes.Build;
@@ -14,13 +14,14 @@ public class ArcadeSceneTests
         return ArcadeSceneController.Instance;
     }
 
-    static void Touch(POINTER_INFO.INPUT_EVENT evt, float x, float y)
+    internal static void Touch(POINTER_INFO.INPUT_EVENT evt, float x, float y)
     {
         POINTER_INFO info = new POINTER_INFO { evt = evt, devicePos = new Vector3(x, y, 0f), deltaPos = new Vector3(x, y, 0f) };
+        info.cameraRay = new Ray(info.devicePos, Vector3.forward);
         Messager.Send(Messaging.TOUCH_GESTURE, info);
     }
 
-    static void EnterArcade(ArcadeSceneController arcade)
+    internal static void EnterArcade(ArcadeSceneController arcade)
     {
         Touch(POINTER_INFO.INPUT_EVENT.TAP, 1f, 1f);
         arcade.SetStateToArcade();

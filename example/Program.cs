@@ -14,6 +14,11 @@ static class Program
         Application.streamingAssetsPath = Setting("ARCADE_STREAMING_ASSETS", Path.Combine(temp, "StreamingAssets"));
         Application.persistentDataPath = Setting("ARCADE_PERSISTENT_DATA", Path.Combine(temp, "PersistentData"));
         Resources.path = Path.GetFullPath(Environment.GetEnvironmentVariable("ARCADE_RESOURCES") ?? "Resources");
+        // The content host that the news feed and the dynamic content come from: a server on this machine.
+        Uri contentHost = new Uri(Environment.GetEnvironmentVariable("ARCADE_CONTENT_HOST") ?? "http://127.0.0.1:8000/");
+        DynamincNewsFeedTypes links = DynamincNewsFeedTypes.Instance;
+        links.newsFeedLink = new Uri(contentHost, new Uri(links.newsFeedLink).AbsolutePath.TrimStart('/')).ToString();
+        links.dynamicContentLink = new Uri(contentHost, new Uri(links.dynamicContentLink).AbsolutePath.TrimStart('/')).ToString();
         Engine.SceneBuilder = Scenes.Build;
         Application.LoadLevel(scene);
         Engine.RunFrame();
@@ -51,6 +56,7 @@ static class Program
                 break;
             case "stick": Joystick.hostPosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0f); break;
             case "load": Application.LoadLevel(w[1]); Engine.RunFrame(); break;
+            case "fire": Observer.FireEvent(w[1]); Engine.RunFrame(); break;
             case "collide": Engine.Send(Find(w[1]), "OnCollisionEnter", new Collision(Find(w[2]))); Engine.RunFrame(); break;
             case "trigger": Engine.Send(Find(w[1]), "OnTriggerEnter", Find(w[2]).collider); Engine.RunFrame(); break;
             default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -141,6 +147,7 @@ public static class Scenes
         }
         BuildPoolTable(GameObject.Find("Atari").transform);
         BuildSkeeBallMachine(GameObject.Find("SkeeBall").transform);
+        BuildNewsFeedAndContent();
         new GameObject("RedemptionCounter").AddComponent<RedemptionCounter>().myName = "RedemptionCounter";
         new GameObject("JoustUnlock").AddComponent<ArcadeUnlockable>().type = "Joust";
         new GameObject("PlayerHud").AddComponent<PlayerHud>().myPlayer = cameraController;
@@ -157,6 +164,32 @@ public static class Scenes
             Serialized(arcade, screen + "Prefab", prefab);
         }
         Clips(arcade, "backgroundAudioClip", "titleAudioClip", "tapToStartClip");
+    }
+
+    // The news feed HUD on the GUI camera (its image holding the feed's content, off until a feed
+    // shows), the confirm popup, the content downloader and the objects whose textures and frames
+    // the content definition replaces.
+    static void BuildNewsFeedAndContent()
+    {
+        NewsFeedHUD hud = GameObject.Find("GUICamera").AddComponent<NewsFeedHUD>();
+        hud.fullscreen = new GameObject("NewsFeedFullscreen");
+        hud.fullscreen.AddComponent<UITexture>();
+        hud.fullscreen.AddComponent<DynamicNewsFeedContent>().enabled = false;
+        hud.close = new GameObject("NewsFeedClose");
+        hud.newsFeedTapIcon = new GameObject("NewsFeedTapIcon");
+        foreach (GameObject part in new[] { hud.fullscreen, hud.close, hud.newsFeedTapIcon })
+        {
+            part.transform.parent = hud.transform;
+            part.SetActive(false);
+        }
+        new GameObject("Popup").AddComponent<PopupUI>();
+        new GameObject("DynamicContentDownloader").AddComponent<DynamicContentDownloader>();
+        GameObject poster = new GameObject("arcade_poster");
+        poster.AddComponent<MeshRenderer>();
+        poster.AddComponent<DynamicTextureContent>();
+        GameObject tv = new GameObject("arcade_tv");
+        tv.AddComponent<MeshRenderer>();
+        tv.AddComponent<DynamicFramesContent>().frames = new Texture2D[4];
     }
 
     // The pool table: sixteen balls racked on the table, its walls and six pockets, the pool gui and

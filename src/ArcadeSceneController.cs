@@ -364,7 +364,15 @@ public class ArcadeSceneController : MonoBehaviour {
             return;
         }
         ReportInitialGameStart();
+        G.UpdateNotificationStrings();
+        // The saved content and feed definitions apply now; fresh ones are fetched for the next start.
+        DynamicContentDownloader downloader = (DynamicContentDownloader)FindObjectOfType(typeof(DynamicContentDownloader));
+        if (downloader != null) {
+            downloader.Init();
+            downloader.Refresh();
+        }
         SetState(splashScrenControllerPrefab != null ? StateEnum.SplashScreens : StateEnum.TitleScreen);
+        ShowNewsFeed(NewsFeedPhase.Startup);
     }
 
     public void SetState(StateEnum newState)
@@ -557,6 +565,22 @@ public class ArcadeSceneController : MonoBehaviour {
     }
     
 	private void ShowNewsFeed(NewsFeedPhase phase) {
+		if (NewsFeedManager.DataList == null || NewsFeedManager.CurrentlyShowingNewsFeed || !DynamicContentDownloader.NewsFeed.Exists)
+			return;
+		if (phase == NewsFeedPhase.Startup && NewsFeedManager.HasShownStartupNewsFeed)
+			return;
+		NewsFeedDef def = NewsFeedManager.DataList.Find(d => IsNewsFeedDue(d, phase));
+		if (def == null)
+			return;
+		NewsFeedManager.CurrentlyShowingNewsFeed = true;
+		DynamicContentDownloader downloader = (DynamicContentDownloader)FindObjectOfType(typeof(DynamicContentDownloader));
+		downloader.FetchTexturesForNewsFeed(def, phase, NewsFeedHUD.NewsFeedInstance.ShowFeed);
+	}
+
+	// None: never; Once: until it has been viewed in that phase; Repeat: each time.
+	private static bool IsNewsFeedDue(NewsFeedDef def, NewsFeedPhase phase) {
+		FrequencyEnum frequency = phase == NewsFeedPhase.Startup ? def.showStartup : phase == NewsFeedPhase.MultiTask ? def.showMultiTask : def.showInterstitial;
+		return frequency == FrequencyEnum.Repeat || (frequency == FrequencyEnum.Once && !ArcadePlayerPrefs.HasKey(def.tag + "lastViewed" + phase));
 	}
 
 	/// <summary>

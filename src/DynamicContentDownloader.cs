@@ -117,6 +117,7 @@ public partial class DynamicContentDownloader : MonoBehaviour
 			Debug.Log ("Not downloading dynamic content. Not on WiFi.");
 			return;
 		}
+		StartCoroutine(DownloadDefinitions());
 	}
 	
 	/*

@@ -28,19 +28,17 @@ public class DynamicFramesContent : MonoBehaviour
 	private bool  canRun = false;
 			
 	void Awake()
-	{		
+	{
+		DynamicContentDownloader.Register(name, this);
 	}
 	
 	void Update()
 	{
 		if (canRun)
 		{		
-			// Cleared on every run, so each ApplyTexture call allows at most one frame swap.
-			canRun = false;
-						
 			// Whole seconds modulo 4 cycle the index once per second, e.g. seconds 8, 9, 10, 11
 			// give 0, 1, 2, 3. frames must hold at least four entries.
-			int changeTime = ((int)( DateTime.Now.Ticks / TimeSpan.TicksPerSecond )  % 4);			
+			int changeTime = (int)(( DateTime.Now.Ticks / TimeSpan.TicksPerSecond )  % 4);			
 			if (changeTime != prevFrameId) {
 				prevFrameId = changeTime;				
 				gameObject.GetComponent<Renderer>().material.mainTexture = frames[changeTime];

@@ -16,7 +16,9 @@ public class DynamicTextureContent : MonoBehaviour
 	private Material newMaterial;
 		
 	void Awake()
-	{		
+	{
+		// The downloader finds this object by its name in the content definition.
+		DynamicContentDownloader.Register(name, this);
 	}
 		
 	public void ApplyContent(Texture2D theTexture)

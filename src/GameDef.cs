@@ -70,11 +70,11 @@ public static class G
     public static string daysPastText3 = "Success! Your {0} day streak of playing is blowing us away and only a few people have been able to beat this feat! Care to try to top your best score today?"; // max 255 characters w translation overhead
     public static string daysPastText7 = "10/10! You are a certified superstar for playing this game {0} days in a row. We can't wait to see your next great score. Play us again today when you get a chance!"; // max 255 characters w translation overhead
     
-    private const string RemoteUrlPaid = "http://www.content-host.example/remoteurl.xml";
-    private const string RemoteUrlFree = "http://www.content-host.example/remoteurlfree.xml";
+    public const string RemoteUrlPaid = "http://www.content-host.example/remoteurl.xml";
+    public const string RemoteUrlFree = "http://www.content-host.example/remoteurlfree.xml";
     
-    private const string NewsFeedUrlPaid = "http://www.content-host.example/newsfeed.xml";
-    private const string NewsFeedUrlFree = "http://www.content-host.example/newsfeedfree.xml";
+    public const string NewsFeedUrlPaid = "http://www.content-host.example/newsfeed.xml";
+    public const string NewsFeedUrlFree = "http://www.content-host.example/newsfeedfree.xml";
 
     private static CoreGameDef[] coreGameDefs =
     {

@@ -3,11 +3,15 @@
 /// </summary>
 public static class QualitySettingsManager
 {
+	public static bool RetinaResolution { get; private set; }
+
 	public static void SetRetinaResolution()
 	{
+		RetinaResolution = true;
 	}
 
 	public static void SetNormalResolution()
 	{
+		RetinaResolution = false;
 	}
 }

@@ -190,7 +190,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>An http download from the given url, finished in the background; a coroutine waits for it.</summary>
+    /// <summary>An http download from the given url, finished before the constructor returns; a coroutine waits for it.</summary>
     public class WWW
     {
         static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -200,11 +200,15 @@ namespace UnityEngine
         {
             this.url = url;
             mTask = sClient.GetByteArrayAsync(url);
+            // The fetch finishes here, so frames, which take no real time, find it done.
+            try { mTask.Wait(); } catch (AggregateException) { }
         }
 
         public string url { get; private set; }
         public bool isDone { get { return mTask.IsCompleted; } }
         public byte[] bytes { get { return mTask.IsCompletedSuccessfully ? mTask.Result : new byte[0]; } }
+        /// <summary>Why the download failed; null when it succeeded.</summary>
+        public string error { get { return !isDone || mTask.IsCompletedSuccessfully ? null : mTask.Exception.GetBaseException().Message; } }
 
         public Texture2D texture
         {

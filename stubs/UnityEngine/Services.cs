@@ -42,6 +42,8 @@ namespace UnityEngine
 
     public enum KeyCode { X }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
@@ -88,6 +90,9 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+
+        /// <summary>How the device reaches the internet; the host sets it (by default, Wi-Fi).</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         static string Folder(string name)
         {

@@ -127,10 +127,14 @@ public class NewsFeedContentTests
             DynamicFramesContent tv = GameObject.Find("arcade_tv").GetComponent<DynamicFramesContent>();
             Assert.Equal(0.5f, tv.frameRate);
             Assert.Equal(new[] { "frame0", "frame1", "frame2", "frame3" }, Array.ConvertAll(tv.frames, f => f.name));
-            Assert.Contains(tv.renderer.material.mainTexture, tv.frames);
-            Texture first = tv.renderer.material.mainTexture;
+            // The frame shown follows the clock's seconds, so each wait lasts at most a second or so.
             DateTime until = DateTime.Now.AddSeconds(1.5);
+            while (tv.renderer.material.mainTexture == null && DateTime.Now < until) Engine.RunFrame();
+            Texture first = tv.renderer.material.mainTexture;
+            Assert.Contains(first, tv.frames);
+            until = DateTime.Now.AddSeconds(1.5);
             while (tv.renderer.material.mainTexture == first && DateTime.Now < until) Engine.RunFrame();
+            Assert.Contains(tv.renderer.material.mainTexture, tv.frames);
             Assert.NotSame(first, tv.renderer.material.mainTexture);
 
             GameObject.Find("DynamicContentDownloader").GetComponent<DynamicContentDownloader>().Cleanup();

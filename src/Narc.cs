@@ -238,7 +238,8 @@ public class Narc : EmuGameBase
         UpdateJoystick();
         UpdateICadeJoystick();
         Narc_UpdateControls(0, mControlFlags);
-        mControlFlags &= kControlClearFlag;
+        // The coin and start switches are pressed for one frame.
+        mControlFlags &= kControlClearFlag & ~(kControlCoinLeft1 | kControlCoinRight1 | kControlStart1 | kControlStart2);
     }
     public override void UpdateEmulator()
     {
@@ -298,11 +299,13 @@ public class Narc : EmuGameBase
     public override void AddCoin()
     {
         Narc_AddCoin(SelectedCharacter);
+        mControlFlags |= SelectedCharacter == 0 ? kControlCoinLeft1 : kControlCoinRight1;
         base.AddCoin();
     }
     public override void PressStart()
     {
         Narc_PressStart(SelectedCharacter);
+        mControlFlags |= SelectedCharacter == 0 ? kControlStart1 : kControlStart2;
     }
     #endregion EmuGameBase overrides
 }

@@ -32,7 +32,7 @@ public class ArchRivalsNarcTests
     }
 
     [Fact]
-    public void NarcClearFlagDropsFireAndKeepsTheStickAndJump()
+    public void NarcClearFlagDropsFireCoinAndStartAndKeepsTheStickAndJump()
     {
         Scene.Fresh();
         GameCenterBinding.Reset();
@@ -41,7 +41,7 @@ public class ArchRivalsNarcTests
         Scene.Hold("Button1");
         Scene.Hold("Button2");
         Engine.RunFrame();
-        Assert.Equal(0x8u | 0x20u | 0x40u, Narc_PeekControls(0));
+        Assert.Equal(0x10000u | 0x1000000u | 0x8u | 0x20u | 0x40u, Narc_PeekControls(0));
         Engine.RunFrame();
         Joystick.hostPosition = Vector3.zero;
         Assert.Equal(0x8u | 0x40u, Narc_PeekControls(0));

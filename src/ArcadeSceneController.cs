@@ -485,10 +485,7 @@ public class ArcadeSceneController : MonoBehaviour {
 
     private void ResetCameraMan()
     {
-        movementAnimation.Stop();
-        mAnimationCompleted = null;
-        iTween.Pause(sceneCameraMan);
-        inSplineToMachine = false;
+        StopCameraMan();
         activeMachineIndex = 0;
         sceneCameraController.ResetRotation();
         MoveCameraToStartPosition();
@@ -609,11 +606,16 @@ public class ArcadeSceneController : MonoBehaviour {
         UpdateActiveMachine(machineNames[activeMachineIndex]);
     }
 	
-	public void SnapToMachine( ) {
+	// The camera man stops where he is: no walk clip, no spline.
+	private void StopCameraMan() {
 		movementAnimation.Stop();
 		mAnimationCompleted = null;
 		iTween.Pause(sceneCameraMan);
 		inSplineToMachine = false;
+	}
+
+	public void SnapToMachine( ) {
+		StopCameraMan();
 		SetCameraView(ViewEnum.Snapped);
 		sceneCameraController.SnapToMachine(machineNames[activeMachineIndex]);
 		UpdateActiveMachine(machineNames[activeMachineIndex]);

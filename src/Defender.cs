@@ -147,10 +147,7 @@ public class Defender : EmuGameBase
 
     private void UpdateICadeJoystick()
     {
-        if (iCade.GetKey('w'))
-            mControlFlags |= kDefenderControlJoyUp;
-        if (iCade.GetKey('x'))
-            mControlFlags |= kDefenderControlJoyDown;
+        UpdateICadeDirections(kDefenderControlJoyUp, kDefenderControlJoyDown, 0, 0);
         if (iCade.GetKey('y'))
             mControlFlags |= kDefenderControlFire;
         if (iCade.GetKey('h'))

@@ -126,10 +126,7 @@ class Joust : EmuGameBase
     }
     void UpdateICadeJoystick()
     {
-        if (iCade.GetKey('a'))
-            mControlFlags |= kJoustControlJoyLeft1;
-        if (iCade.GetKey('d'))
-            mControlFlags |= kJoustControlJoyRight1;
+        UpdateICadeDirections(0, 0, kJoustControlJoyLeft1, kJoustControlJoyRight1);
         if (iCade.GetKey('y'))
             mControlFlags |= kJoustControlFire1;
     }

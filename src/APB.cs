@@ -293,7 +293,8 @@ internal class APB : EmuGameBase
 
     void ResetScore()
     {
-        // The reported score cleared from memory, so it is not reported again.
+        // The reported score cleared from memory; the isSessionActive check is what keeps it from
+        // being reported twice.
         for (int i = 0; i < 4; i++)
             APB_WriteMem8(0, scoreAddress + i);
     }

@@ -104,7 +104,7 @@ public class Defender : EmuGameBase
     }
 
 
-    // The ship faces the way the stick points: pushing against it reverses.
+    // The stick's X, pushed either way past the deadspace, thrusts; reverse is Button5.
     private void ProcessJoystickXAxis()
     {
         if (mJoystick.position.x < -deadspace || mJoystick.position.x > deadspace)

@@ -609,7 +609,7 @@ public class EmuGameBase : MonoBehaviour
 
     #region loadGameSettings
     // GAME SETTINGS (DIP SWITCH) FUNCTIONALITY
-    // The selected character is kept per game.
+    // The selected character and the control scheme are kept per game.
     public virtual void LoadGameSettings()
     {
         SelectedCharacter = PlayerPrefs.GetInt(GameName + "Character", SelectedCharacter);
@@ -619,6 +619,7 @@ public class EmuGameBase : MonoBehaviour
     public virtual void SaveGameSettings()
     {
         PlayerPrefs.SetInt(GameName + "Character", SelectedCharacter);
+        PlayerPrefs.SetInt(GameName + "ControlScheme", CurrentControlScheme);
         PlayerPrefs.Save();
     }
     #endregion
@@ -660,7 +661,7 @@ public class EmuGameBase : MonoBehaviour
     {
     }
 
-	// The first coin fades the cabinet art out: a 5 s delay, then a 1 s fade, after which it is gone.
+	// The first coin hides the cabinet art, at once, fadeCadeDelayTime + fadeCadeTime (6 s) later.
 	public virtual void AddCoin()
 	{
 		if (!firstAddCoin)

@@ -67,7 +67,6 @@ class Rampage : EmuGameBase
 		kHighScoreEntrySize = 6;
 		mNumHighScoreEntries = 10;
 		mDefaultInitials = new string[] { "GEO", "LIZ", "RAL", "BLY", "SCM", "DSV", "CHI", "NYC", "DET", "PEO" };
-		mControlClearFlags = kControlCoin;
 	}
 
 	#region DLL Calls
@@ -316,11 +315,11 @@ class Rampage : EmuGameBase
 		ReConnectButton("Button2", Button2Delegate, ref button);
 	}
 
-	// The coin goes to the selected character's slot, its bit held for one frame.
+	// The coin goes to the selected character's slot through the core's own call; it presses no
+	// button (0x1 is player 0's jump in mControls).
 	public override void AddCoin ()
 	{
 		Rampage_AddCoin(SelectedCharacter);
-		mControlFlags |= kControlCoin;
 		base.AddCoin ();
 	}
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the game screen and control panels for portrait, landscape and one-handed layouts.
+/// The screen driver prefab's component (ScreenDriverPad or ScreenDriverPhone, which EmuOrientationListener
+/// instantiates), with its display settings; it has no behaviour of its own.
 /// </summary>
 public class ScreenDriver : MonoBehaviour
 {

@@ -292,7 +292,7 @@ internal class SpyHunter : EmuGameBase
     // Token: 0x06000C9D RID: 3229 RVA: 0x00065C4F File Offset: 0x00063E4F
     private void CheckSpeed()
     {
-        // The first drive of a session shows how to steer.
+        // The first drive in this scene shows how to steer (hasShownWheelMessage stays set).
         if (isSessionActive && mPedalPos > 0 && !hasShownWheelMessage)
             ShowWheelMessage();
     }

@@ -84,6 +84,16 @@ public class JoustTests
     }
 
     [Fact]
+    public void TheChosenControlSchemeIsKeptForTheNextStart()
+    {
+        StartJoust().ChangeControlSchemes(1);
+        Engine.Reset();
+        Application.persistentDataPath = Application.persistentDataPath;
+        Scene.LoadGame("Joust");
+        Assert.Equal(1, GameObject.Find("Emulator").GetComponent<EmuGameBase>().CurrentControlScheme);
+    }
+
+    [Fact]
     public void Radix50RoundTripsAndMapsUnknownCharactersToTheFirst()
     {
         EmuGameBase joust = StartJoust();

@@ -18,16 +18,16 @@ public class RampageTapperTests
     }
 
     [Fact]
-    public void RampagePunchReachesTheCoreAndTheSessionIsReported()
+    public void RampageJumpStaysHeldACoinPressesNoButtonAndTheSessionIsReported()
     {
         Start("Rampage", "rampage");
-        Scene.Hold("Button1");
         Engine.RunFrame();
-        Assert.Equal(0x20u | 0x1u, Rampage_PeekControls(0));
-        Engine.RunFrame();
-        Assert.Equal(0x20u, Rampage_PeekControls(0));
+        Assert.Equal(0u, Rampage_PeekControls(0));
+        Scene.Hold("Button2");
+        Engine.RunFrames(2);
+        Assert.Equal(0x1u, Rampage_PeekControls(0));
         Engine.RunFrames(700);
-        Assert.Equal(6000, GameCenterBinding.scores["rampage"]);
+        Assert.Equal(5990, GameCenterBinding.scores["rampage"]);
     }
 
     [Fact]

@@ -14,6 +14,7 @@ static class Program
         Application.streamingAssetsPath = Setting("ARCADE_STREAMING_ASSETS", Path.Combine(temp, "StreamingAssets"));
         Application.persistentDataPath = Setting("ARCADE_PERSISTENT_DATA", Path.Combine(temp, "PersistentData"));
         Resources.path = Path.GetFullPath(Environment.GetEnvironmentVariable("ARCADE_RESOURCES") ?? "Resources");
+        Application.internetReachability = Enum.Parse<NetworkReachability>(Environment.GetEnvironmentVariable("ARCADE_REACHABILITY") ?? "ReachableViaLocalAreaNetwork");
         // The content host that the news feed and the dynamic content come from: a server on this machine.
         Uri contentHost = new Uri(Environment.GetEnvironmentVariable("ARCADE_CONTENT_HOST") ?? "http://127.0.0.1:8000/");
         DynamincNewsFeedTypes links = DynamincNewsFeedTypes.Instance;
@@ -55,6 +56,27 @@ static class Program
                 Engine.RunFrame();
                 break;
             case "stick": Joystick.hostPosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0f); break;
+            case "key":
+                if (w[2] == "down") iCadeController.keysDown.Add(w[1][0]);
+                else iCadeController.keysDown.Remove(w[1][0]);
+                break;
+            case "tilt": Input.acceleration = new Vector3(float.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;
+            case "turn":
+                // The device turns: the screen's orientation and its sides follow, then the event fires.
+                Screen.orientation = Enum.Parse<ScreenOrientation>(w[1]);
+                bool portrait = Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.PortraitUpsideDown;
+                if (portrait != Screen.height > Screen.width) (Screen.width, Screen.height) = (Screen.height, Screen.width);
+                Observer.FireEvent("OrientationChange", Screen.orientation);
+                Engine.RunFrame();
+                break;
+            case "tap":
+                // A touch on the object's collider, as the touch system delivers it.
+                GameObject tapped = Find(w[1]);
+                Ray ray = new Ray(tapped.transform.position - Vector3.forward, Vector3.forward);
+                tapped.SendMessage("OnClick", ray, SendMessageOptions.DontRequireReceiver);
+                tapped.SendMessage("OnRelease", ray, SendMessageOptions.DontRequireReceiver);
+                Engine.RunFrame();
+                break;
             case "load": Application.LoadLevel(w[1]); Engine.RunFrame(); break;
             case "fire": Observer.FireEvent(w[1]); Engine.RunFrame(); break;
             case "collide": Engine.Send(Find(w[1]), "OnCollisionEnter", new Collision(Find(w[2]))); Engine.RunFrame(); break;

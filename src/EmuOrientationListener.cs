@@ -17,7 +17,6 @@ public class EmuOrientationListener : MonoBehaviour
 
     private void Start()
     {
-        mEmuGameBase = GetComponent<EmuGameBase>();
         CreateScreenDriver();
         SetupCamera();
    	}
@@ -30,9 +29,11 @@ public class EmuOrientationListener : MonoBehaviour
         mScreenDriver = driver.GetComponent<ScreenDriver>() ?? driver.AddComponent<ScreenDriver>();
     }
 
-    // Register our onOrientationChanged function
+    // Register our onOrientationChanged function (the game it turns is known from here on, as the
+    // event may fire before Start)
     private void OnEnable()
     {
+        mEmuGameBase = GetComponent<EmuGameBase>();
         Observer.RegisterEvent("OrientationChange", OrientationChange, this);
     }
 

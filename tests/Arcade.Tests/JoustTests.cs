@@ -94,6 +94,18 @@ public class JoustTests
     }
 
     [Fact]
+    public void TheOrientationButtonTurnsTheScreenAndRebuildsTheControls()
+    {
+        EmuGameBase joust = StartJoust();
+        GameObject panel = Scene.Get<GameObject>(joust, "mCurrentControlPanel");
+        Scene.Press("ButtonOrientation");
+        Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        Assert.NotSame(panel, Scene.Get<GameObject>(joust, "mCurrentControlPanel"));
+        Scene.Press("ButtonOrientation");
+        Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
+    }
+
+    [Fact]
     public void Radix50RoundTripsAndMapsUnknownCharactersToTheFirst()
     {
         EmuGameBase joust = StartJoust();

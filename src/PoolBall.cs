@@ -43,6 +43,13 @@ public class PoolBall : MonoBehaviour
 			StoppedMoving(this);
 	}
 
+	// Stops the ball where it is; it is not moving, so no StoppedMoving follows.
+	public void Rest()
+	{
+		rigidbody.velocity = Vector3.zero;
+		mMoving = false;
+	}
+
 	void OnCollisionEnter(Collision collision)
 	{
 		CollisionEntered(this, collision);

@@ -209,9 +209,12 @@ public class PoolMiniGame : InspectableMiniGame
 			StartRubberBandCamera();
 			return;
 		}
-		// The shot: the pull scaled by the hitting strength, between the least and the most force.
+		// The shot: the pull scaled by the hitting strength, between the least and the most force. A
+		// press and release with no pull is no shot, and input stays on.
 		cueBallPress = false;
 		forceArrow.Hide();
+		if (forceArrow.aim == Vector3.zero)
+			return;
 		float force = Mathf.Clamp(forceArrow.aim.magnitude * hittingStrength, minForce, maxForce);
 		firstBallHit = null;
 		DisableInput();
@@ -296,7 +299,7 @@ public class PoolMiniGame : InspectableMiniGame
 			ball.sinking = ball.sunk = false;
 			ball.gameObject.SetActive(true);
 			ball.transform.position = ball.rackPosition;
-			ball.rigidbody.velocity = Vector3.zero;
+			ball.Rest();
 		}
 		numBallsMoving = 0;
 		firstBallHit = null;

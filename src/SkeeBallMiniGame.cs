@@ -118,8 +118,9 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 
     private void OnInputPress(POINTER_INFO info)
     {
-    	// A press takes the next ball, while there are balls left.
-    	mBallInHand = numBallsLeft > 0;
+    	// A press takes the next ball while a session runs (its gui balls are not all gone) and
+    	// there are balls left.
+    	mBallInHand = mActiveBalls > 0 && numBallsLeft > 0;
     }
 
     private void OnInputTap(POINTER_INFO info)
@@ -226,7 +227,6 @@ public class SkeeBallMiniGame : InspectableMiniGame {
 	private void EndGame() {
 		// Play the end audio clip
 		audio.PlayOneShot(EndAudioClip);
-		DisableInput();
 		Debug.Log("Skee-ball: game over, score " + currentScore);
 	}
 	

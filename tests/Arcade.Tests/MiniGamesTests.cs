@@ -74,10 +74,14 @@ public class MiniGamesTests
     }
 
     [Fact]
-    public void TheShotForceIsClampedAtBothEndsAndSinkingTheCueBallLoses()
+    public void ATapIsNoShotShotsAreClampedRackingRestsTheBallsAndSinkingTheCueBallLoses()
     {
         PoolMiniGame pool = StartPool();
+        Assert.Equal(0f, Shoot(0f));
         Assert.Equal(50f, Shoot(1f), 1);
+        Engine.RunFrame();
+        pool.StartGameSession();
+        Assert.Equal(400f, Shoot(10000f), 1);
         Engine.RunFrames(400);
         Assert.Equal(400f, Shoot(10000f), 1);
         Deliver("CueBall", "OnTriggerEnter", "Pocket3");
@@ -95,6 +99,9 @@ public class MiniGamesTests
         Engine.RunFrames(40);
         SkeeBallMiniGame skee = GameObject.Find("SkeeBallMachine").GetComponent<SkeeBallMiniGame>();
         skee.EnterInspection();
+        ArcadeSceneTests.Touch(Press, 0f, 0f);
+        ArcadeSceneTests.Touch(Drag, 50f, 300f);
+        Assert.Equal(9, skee.NumBallsLeft);
         ArcadeSceneTests.Touch(Release, 10f, 2f);
         Assert.Equal(9, skee.NumBallsLeft);
         Assert.Equal(0, skee.CurrentScore);
@@ -115,5 +122,7 @@ public class MiniGamesTests
         ArcadeSceneTests.Touch(Drag, 50f, 300f);
         Assert.Null(GameObject.Find("SkeeBallBall"));
         Assert.Equal(0, skee.NumBallsLeft);
+        ArcadeSceneTests.Touch(Release, 10f, 2f);
+        Assert.Equal(9, skee.NumBallsLeft);
     }
 }

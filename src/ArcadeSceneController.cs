@@ -365,7 +365,9 @@ public class ArcadeSceneController : MonoBehaviour {
         }
         ReportInitialGameStart();
         G.UpdateNotificationStrings();
-        // The saved content and feed definitions apply now; fresh ones are fetched for the next start.
+        // The news feed definition saved by the last start is read now and decides the startup feed.
+        // The content definition is removed at every exit (the downloader's OnDestroy), so the
+        // content applies once Refresh has fetched it (on Wi-Fi), as the download calls Init again.
         DynamicContentDownloader downloader = (DynamicContentDownloader)FindObjectOfType(typeof(DynamicContentDownloader));
         if (downloader != null) {
             downloader.Init();

@@ -228,7 +228,7 @@ public class GameCenterHandler : MonoBehaviour
         {
             Debug.Log("\n" + score);
 
-            this.mCachedScores[score.leaderboardID] = score.value;
+            this.CacheBestScore(score.leaderboardID, score.value);
         }
     }
 
@@ -303,9 +303,7 @@ public class GameCenterHandler : MonoBehaviour
         // Signed out: the best score is kept and saved, and submitted once the player signs in.
         if (GameCenterBinding.isPlayerAuthenticated() == false)
         {
-            long cached;
-            if (this.mCachedScores.TryGetValue(category, out cached) == false || cached < score)
-                this.mCachedScores[category] = score;
+            this.CacheBestScore(category, score);
             this.SaveAllScoresAndAchievements();
             return;
         }
@@ -313,6 +311,14 @@ public class GameCenterHandler : MonoBehaviour
         GameCenterBinding.reportScore(score, category);
 
         this.SubmitCachedScores();
+    }
+
+    // A score replaces the cached one of its leaderboard only where it is higher.
+    private void CacheBestScore(string category, long score)
+    {
+        long cached;
+        if (this.mCachedScores.TryGetValue(category, out cached) == false || cached < score)
+            this.mCachedScores[category] = score;
     }
 
     public void SubmitAchievement(string achievementName, float progress)

@@ -147,10 +147,11 @@ public class JoustTests
     }
 
     [Fact]
-    public void AScoreMadeSignedOutIsCachedAcrossARestartAndSubmittedAtSignIn()
+    public void AScoreMadeSignedOutIsCachedAcrossARestartAndSubmittedAtSignInOverALowerLoadedOne()
     {
         Scene.Fresh();
         GameCenterBinding.Reset();
+        GameCenterBinding.scores["joust"] = 1000;
         GameCenterHandler handler = null;
         Engine.Load(() => handler = new GameObject("GameCenter").AddComponent<GameCenterHandler>());
         handler.SubmitScore(1234, "joust");
@@ -158,7 +159,7 @@ public class JoustTests
         PlayerPrefs.Save();
         Application.persistentDataPath = Application.persistentDataPath;
         Engine.Load(() => new GameObject("GameCenter").AddComponent<GameCenterHandler>());
-        Assert.Empty(GameCenterBinding.scores);
+        Assert.Equal(1000, GameCenterBinding.scores["joust"]);
         Engine.RunFrames(4 * 60);
         Assert.True(GameCenterBinding.isPlayerAuthenticated());
         Assert.Equal(1234, GameCenterBinding.scores["joust"]);

@@ -72,6 +72,7 @@ public class SkeeBallMiniGame : InspectableMiniGame {
     		if (chp != null)
     			chp.HideRemoteControlButtons( true );
 		}
+		DisableInput();
 	}
 	
 	/// <summary>

@@ -124,5 +124,14 @@ public class MiniGamesTests
         Assert.Equal(0, skee.NumBallsLeft);
         ArcadeSceneTests.Touch(Release, 10f, 2f);
         Assert.Equal(9, skee.NumBallsLeft);
+        // Leaving the machine stops its touches; entering again gives them back.
+        skee.ExitInspection();
+        ArcadeSceneTests.Touch(Press, 0f, 0f);
+        ArcadeSceneTests.Touch(Drag, 50f, 300f);
+        Assert.Equal(9, skee.NumBallsLeft);
+        skee.EnterInspection();
+        ArcadeSceneTests.Touch(Press, 0f, 0f);
+        ArcadeSceneTests.Touch(Drag, 50f, 300f);
+        Assert.Equal(8, skee.NumBallsLeft);
     }
 }

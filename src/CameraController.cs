@@ -84,9 +84,10 @@ public class CameraController : MonoBehaviour
 	}
 	
 	public void ActivateInspectMode() {
-		// Update the PathLead object so the iTween will not bounce back
+		// Update the PathLead object so the iTween will not bounce back; without a PathLead in the
+		// scene the camera's own object leads, and it is never destroyed here.
 			iTween.Pause(gameObject);
-			if(mPathLead != null) {
+			if(mPathLead != null && mPathLead != gameObject) {
 				Destroy(mPathLead);
 				mPathLead = null;
 			}

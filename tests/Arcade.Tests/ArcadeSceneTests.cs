@@ -117,6 +117,12 @@ public class ArcadeSceneTests
         Touch(POINTER_INFO.INPUT_EVENT.RELEASE, 0f, 0f);
         camera.GetRotationMagnitude(out x, out y);
         Assert.Equal(0f, y);
+
+        // With no PathLead in the scene the camera man leads its own path, and stays.
+        camera.ActivateInspectMode();
+        camera.ActivateInspectMode();
+        Engine.RunFrame();
+        Assert.NotNull(GameObject.Find("CameraMan"));
     }
 
     [Fact]

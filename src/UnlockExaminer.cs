@@ -43,12 +43,12 @@ public class UnlockExaminer : MonoBehaviour {
                 OnDrag( -info.deltaPos.x , info.deltaPos.y );
 				break;
 			case POINTER_INFO.INPUT_EVENT.RELEASE:
-				// Applies the finished drag to the base rotation and keeps the current angles,
-				// which then decay toward zero.
+				// Applies the finished drag to the base rotation and clears the current angles,
+				// so the object stays where the drag left it.
 				mBaseRotation *= Quaternion.AngleAxis( xCurrRotate , transform.rotation * Vector3.down );
                 mBaseRotation *= Quaternion.AngleAxis( yCurrRotate , transform.rotation * Vector3.left );
-				xRotateBase = xCurrRotate;
-				yRotateBase = yCurrRotate;
+				xRotateBase = xCurrRotate = 0f;
+				yRotateBase = yCurrRotate = 0f;
 				break;
 			default:
 				break;

@@ -150,7 +150,7 @@ public class ArcadeSceneTests
     }
 
     [Fact]
-    public void TheCounterOpensTheUnlockablesWhereAnUnlockTurnsAndEasesBack()
+    public void TheCounterOpensTheUnlockablesWhereAnUnlockTurnsAndComesToRest()
     {
         ArcadeSceneController arcade = LoadArcade();
         EnterArcade(arcade);
@@ -167,7 +167,14 @@ public class ArcadeSceneTests
         Touch(POINTER_INFO.INPUT_EVENT.RELEASE, 0f, 0f);
         Engine.RunFrame();
         Assert.NotEqual(Quaternion.identity, unlock.transform.rotation);
-        Engine.RunFrames(40);
+        // The unlock comes to rest where the drag left it, 8 degrees round, and turns no further.
+        float turned = 0f;
+        for (int i = 0; i < 40; i++)
+        {
+            Engine.RunFrame();
+            turned = Mathf.Max(turned, Mathf.Abs(unlock.transform.rotation.eulerAngles.y));
+        }
+        Assert.Equal(8f, turned, 1);
         Assert.Equal(0f, Scene.Get<float>(examiner, "xCurrRotate"));
 
         arcade.SetToPreviousState();

@@ -412,8 +412,8 @@ public partial class DynamicContentDownloader : MonoBehaviour
 		if (ImageAssets.RetinaResolutionType == RetinaResolutionType.Retina && string.IsNullOrEmpty(def.imageRetinaPortraitUrl) == false)
 			portraitUrl = def.imageRetinaPortraitUrl;
 														
-		// The download runs only when the check reports no file. Otherwise a new 400x240 texture
-		// is created here instead.
+		// The download runs only when the check reports no file. Otherwise the file saved today is
+		// loaded into a new texture.
 		if (DoesPersistentDataFileExist(NewsFeedFolderName,StripFilenameFromUrl(portraitUrl),"",DateTime.Now.DayOfYear) == false)
 		{
 			// The callbacks write to the captured local, which is read only after the yield below
@@ -436,7 +436,10 @@ public partial class DynamicContentDownloader : MonoBehaviour
 		}
 		
 		else
-			portraitTexture = new Texture2D(400, 240);		
+		{
+			portraitTexture = new Texture2D(400, 240);
+			portraitTexture.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + NewsFeedFolderName + "/" + StripFilenameFromUrl(portraitUrl)));
+		}
 				
 	    // Download landscape	
 		landscapeUrl = def.imageLandscapeUrl;
@@ -458,7 +461,10 @@ public partial class DynamicContentDownloader : MonoBehaviour
 			yield return StartCoroutine(WWWCoroutine(landscapeUrl,failureCallback,successCallback));
 		}		
 		else
+		{
 			landscapeTexture = new Texture2D(640, 388);
+			landscapeTexture.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + NewsFeedFolderName + "/" + StripFilenameFromUrl(landscapeUrl)));
+		}
 		
 		
 		

@@ -24,7 +24,7 @@ public class DynamicFramesContent : MonoBehaviour
 	
 	private string textureName;
 	
-	private int prevFrameId = 0;
+	private int prevFrameId = -1;
 	private bool  canRun = false;
 			
 	void Awake()
@@ -36,9 +36,9 @@ public class DynamicFramesContent : MonoBehaviour
 	{
 		if (canRun)
 		{		
-			// Whole seconds modulo 4 cycle the index once per second, e.g. seconds 8, 9, 10, 11
-			// give 0, 1, 2, 3. frames must hold at least four entries.
-			int changeTime = (int)(( DateTime.Now.Ticks / TimeSpan.TicksPerSecond )  % 4);			
+			// Whole seconds modulo the frame count cycle the index once per second, e.g. with four
+			// frames seconds 8, 9, 10, 11 give 0, 1, 2, 3.
+			int changeTime = (int)(( DateTime.Now.Ticks / TimeSpan.TicksPerSecond )  % frames.Length);			
 			if (changeTime != prevFrameId) {
 				prevFrameId = changeTime;				
 				gameObject.GetComponent<Renderer>().material.mainTexture = frames[changeTime];

@@ -143,6 +143,33 @@ public class NewsFeedContentTests
     }
 
     [Fact]
+    public void TodaysSavedFeedImagesAreLoadedAndASingleFrameShows()
+    {
+        Scene.Fresh();
+        StartApp();
+        string folder = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "NewsFeed")).FullName;
+        // A PNG's signature and IHDR chunk: 320x480 and 1136x640.
+        byte[] png = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 64, 0, 0, 1, 224 };
+        File.WriteAllBytes(Path.Combine(folder, "p.png"), png);
+        png[18] = 4; png[19] = 112; png[22] = 2; png[23] = 128;
+        File.WriteAllBytes(Path.Combine(folder, "l.png"), png);
+        Texture2D portrait = null, landscape = null;
+        NewsFeedDef def = new NewsFeedDef { imagePortraitUrl = "http://127.0.0.1:1/p.png", imageLandscapeUrl = "http://127.0.0.1:1/l.png" };
+        GameObject.Find("DynamicContentDownloader").GetComponent<DynamicContentDownloader>().FetchTexturesForNewsFeed(def, NewsFeedPhase.Startup, (p, l, d, phase) => { portrait = p; landscape = l; });
+        Engine.RunFrames(2);
+        Assert.Equal(480, portrait.height);
+        Assert.Equal(1136, landscape.width);
+
+        GameObject tv = new GameObject("single_tv");
+        tv.AddComponent<MeshRenderer>();
+        DynamicFramesContent frames = tv.AddComponent<DynamicFramesContent>();
+        frames.frames = new Texture2D[1];
+        frames.ApplyTexture(0, portrait);
+        for (DateTime until = DateTime.Now.AddSeconds(1.1); DateTime.Now < until;) Engine.RunFrame();
+        Assert.Same(portrait, tv.renderer.material.mainTexture);
+    }
+
+    [Fact]
     public void NotificationStringsShipAndTheMoreLinkIsSetWithoutItsQueryAndCleared()
     {
         Scene.Fresh();

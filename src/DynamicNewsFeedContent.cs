@@ -24,8 +24,8 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		
 		if (ArcadeCloudValues.kCanCollectAnalytics)
 		{
-			Flurry.LogEvent("NewsFeed- closed");
-			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseImeppression",+1);
+			Flurry.LogEvent("NewsFeed- shown");
+			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseImeppression",ArcadePlayerPrefs.GetInt("Analytics NewsFeed phaseImeppression")+1);
 		}
 	}
 	
@@ -43,14 +43,14 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		{
 		    // set resolution for landscape image
 			currentTexture = landscapeTexture; 
-		    // toggle the landscape/portrait artwork on the background sprite by disabling the landscape sprite
-			hud.fullscreen.GetComponent<UITexture>().mainTexture = portraitTexture;
+		    // show the landscape artwork on the fullscreen texture
+			hud.fullscreen.GetComponent<UITexture>().mainTexture = landscapeTexture;
 		}
         // current orientation is portrait 
 		else 
 		{
 			currentTexture = portraitTexture;
-			hud.fullscreen.GetComponent<UITexture>().mainTexture = landscapeTexture;
+			hud.fullscreen.GetComponent<UITexture>().mainTexture = portraitTexture;
 		}
 	}
 	
@@ -75,7 +75,7 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		if (ArcadeCloudValues.kCanCollectAnalytics)
 		{
 			Flurry.LogEvent("NewsFeed urlLink clicked");			
-			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseClickLink",+1);
+			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseClickLink",ArcadePlayerPrefs.GetInt("Analytics NewsFeed phaseClickLink")+1);
 		}
 		
 		// Tags pocket_pop and apple_market open no link; every other tag opens urlLink.
@@ -104,7 +104,7 @@ public class DynamicNewsFeedContent : MonoBehaviour
 		if (ArcadeCloudValues.kCanCollectAnalytics)
 		{
 			Flurry.LogEvent("NewsFeed- closed");
-			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseExitFeed",+1);
+			ArcadePlayerPrefs.SetInt("Analytics NewsFeed phaseExitFeed",ArcadePlayerPrefs.GetInt("Analytics NewsFeed phaseExitFeed")+1);
 		}
 	
 		

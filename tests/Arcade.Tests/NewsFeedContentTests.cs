@@ -61,6 +61,7 @@ public class NewsFeedContentTests
             DynamicNewsFeedContent content = Fullscreen().GetComponent<DynamicNewsFeedContent>();
             Assert.Equal("promo", Scene.Get<NewsFeedDef>(content, "def").tag);
             Assert.Equal("l", Scene.Get<Texture2D>(content, "currentTexture").name);
+            Assert.Equal("l", Fullscreen().GetComponent<UITexture>().mainTexture.name);
             Assert.Equal(1, ArcadePlayerPrefs.GetInt("promotimesViewedStartup"));
 
             StringWriter log = new StringWriter();
@@ -87,6 +88,9 @@ public class NewsFeedContentTests
         NewsFeedManager.ClearList();
         NewsFeedDef none = new NewsFeedDef { tag = "none", imagePortraitUrl = "http://127.0.0.1:1/p.png", showStartup = FrequencyEnum.None };
         NewsFeedDef repeat = new NewsFeedDef { tag = "repeat", showStartup = FrequencyEnum.Repeat };
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
         for (int start = 1; start <= 2; start++)
         {
             Engine.Reset();
@@ -100,9 +104,13 @@ public class NewsFeedContentTests
             Assert.Equal("repeat", Scene.Get<NewsFeedDef>(Fullscreen().GetComponent<DynamicNewsFeedContent>(), "def").tag);
             Assert.Null(Fullscreen().GetComponent<UITexture>().mainTexture);
             Assert.Equal(start, ArcadePlayerPrefs.GetInt("repeattimesViewedStartup"));
+            Assert.Equal(start, ArcadePlayerPrefs.GetInt("Analytics NewsFeed phaseImeppression"));
             Assert.False(ArcadePlayerPrefs.HasKey("nonetimesViewedStartup"));
             NewsFeedManager.ClearList();
         }
+        Console.SetOut(stdout);
+        Assert.Contains("Flurry: NewsFeed- shown", log.ToString());
+        Assert.DoesNotContain("NewsFeed- closed", log.ToString());
         EasyTouchController.enable = true;
         G.OpenURL("http://127.0.0.1:1/cancelled", "test");
         PopupUI.instance.OnCancel();

@@ -327,6 +327,14 @@ public class GameCenterHandler : MonoBehaviour
         return;
 #endif
 
+        // Signed out: the achievement is kept and saved, and submitted once the player signs in.
+        if (GameCenterBinding.isPlayerAuthenticated() == false)
+        {
+            this.mCachedAchievements[achievementName] = progress;
+            this.SaveAllScoresAndAchievements();
+            return;
+        }
+
         GameCenterBinding.reportAchievement(achievementName, progress);
 
         this.SubmitCachedAchievements();

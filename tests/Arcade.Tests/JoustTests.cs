@@ -147,7 +147,7 @@ public class JoustTests
     }
 
     [Fact]
-    public void AScoreMadeSignedOutIsCachedAcrossARestartAndSubmittedAtSignInOverALowerLoadedOne()
+    public void AScoreAndAnAchievementMadeSignedOutAreCachedAcrossARestartAndSubmittedAtSignIn()
     {
         Scene.Fresh();
         GameCenterBinding.Reset();
@@ -155,6 +155,7 @@ public class JoustTests
         GameCenterHandler handler = null;
         Engine.Load(() => handler = new GameObject("GameCenter").AddComponent<GameCenterHandler>());
         handler.SubmitScore(1234, "joust");
+        handler.SubmitAchievement("joust_flap", 50f);
         Engine.Reset();
         PlayerPrefs.Save();
         Application.persistentDataPath = Application.persistentDataPath;
@@ -163,5 +164,6 @@ public class JoustTests
         Engine.RunFrames(4 * 60);
         Assert.True(GameCenterBinding.isPlayerAuthenticated());
         Assert.Equal(1234, GameCenterBinding.scores["joust"]);
+        Assert.Equal(50f, GameCenterBinding.achievements["joust_flap"]);
     }
 }

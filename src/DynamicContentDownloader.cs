@@ -229,7 +229,7 @@ public partial class DynamicContentDownloader : MonoBehaviour
 						DynamicFramesHash[contentName].frames[int.Parse(label.Substring(5))] = theTexture;
 					else if (label == "default")
 					{
-						framesSettings.frameRate = float.Parse( root.getChild("caption").getChildArray(i)[u].getValue() );
+						framesSettings.frameRate = float.Parse( root.getChild("caption").getChildArray(i)[u].getValue(), System.Globalization.CultureInfo.InvariantCulture );
 					}
 					else if (label == "index") 
 					{

@@ -263,11 +263,10 @@ public static class G
 		try
 		{
 			System.IO.FileStream outStream = System.IO.File.Create(filepath);
-			System.IO.BinaryWriter writer = new System.IO.BinaryWriter(outStream);
-			
-			writer.Write(data);
-			
-			writer.Close();
+			using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(outStream))
+			{
+				writer.Write(data);
+			}
             Debug.Log(string.Format("SAVED new file: {0}", filepath));
 		}
 		catch (Exception e)

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Token: 0x0200011A RID: 282
 public class ArchRivalsMenuCommands : MenuCommands
 {
 	/// <summary>

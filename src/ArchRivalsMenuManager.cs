@@ -1,4 +1,3 @@
-// Token: 0x0200011B RID: 283
 public class ArchRivalsMenuManager : MenuManager
 {
 	/// <summary>

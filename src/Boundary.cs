@@ -1,4 +1,3 @@
-// Token: 0x0200034C RID: 844
 public class Boundary
 {
 	/// <summary>

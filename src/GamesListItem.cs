@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-// Token: 0x02000191 RID: 401
 [Serializable]
 public class GamesListItem
 {
@@ -17,13 +16,10 @@ public class GamesListItem
 		animatedFrame = null;
 	}
 
-	// Token: 0x04001382 RID: 4994
 	public string gameName;
 
-	// Token: 0x04001383 RID: 4995
 	public string machineName;
 
-	// Token: 0x04001384 RID: 4996
 	public GameObject animatedFrame;
 
 } // GamesListItem

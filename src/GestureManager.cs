@@ -12,12 +12,10 @@ public class GestureManager : MonoBehaviour
     {
 
     }
-    // Token: 0x06000036 RID: 54 RVA: 0x0000371A File Offset: 0x0000191A
     private void Start()
     {
     }
 
-    // Token: 0x06000037 RID: 55 RVA: 0x0000371C File Offset: 0x0000191C
     private void Update()
     {
     }

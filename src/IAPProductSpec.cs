@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-// Token: 0x0200007D RID: 125
 [Serializable]
 public class IAPProductSpec
 {
@@ -20,15 +19,11 @@ public class IAPProductSpec
         ProductId = "";
     }
 
-    // Token: 0x040006AE RID: 1710
     public string ProductTile;
 
-    // Token: 0x040006AF RID: 1711
     public string ProductDescription;
 
-    // Token: 0x040006B0 RID: 1712
     public GameObject ProductIcon;
 
-    // Token: 0x040006B1 RID: 1713
     public string ProductId;
 } // IAPProductSpec

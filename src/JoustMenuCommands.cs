@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Token: 0x020001EE RID: 494
 public class JoustMenuCommands : MenuCommands
 {
 	/// <summary>

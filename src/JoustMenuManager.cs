@@ -1,4 +1,3 @@
-// Token: 0x020001EF RID: 495
 public class JoustMenuManager : MenuManager
 {
 	/// <summary>

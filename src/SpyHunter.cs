@@ -354,7 +354,7 @@ internal class SpyHunter : EmuGameBase
 
     private const uint kSpyHunterControlMachineGuns = 4096u;
 
-    private const uint kSpyHunterControlClearFlag = 1553u;
+    private const uint kSpyHunterControlClearFlag = kSpyHunterControlCoin | kSpyHunterControlGear | kSpyHunterControlMissiles | kSpyHunterControlWeaponTruck;
 
     private float mWheelPos;
 

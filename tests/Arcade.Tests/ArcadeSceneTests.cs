@@ -2,7 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J7-J10 through the arcade scene as the start builds it.
+// The arcade's states, walking it, inspecting a machine and the unlockables, through the arcade
+// scene as the start builds it.
 public class ArcadeSceneTests
 {
     internal static ArcadeSceneController LoadArcade()

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// J1-J6 for Arch Rivals (the selected player's bits, its stats string) and NARC (its clear flag).
+// Arch Rivals (the selected player's bits, its stats string) and NARC (its clear flag).
 public class ArchRivalsNarcTests
 {
     [DllImport("__Internal")] static extern uint ArchRivals_PeekControls(IntPtr unit, int player);

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// J1-J5 for Defender through its game scene, and its clear flag.
+// Defender through its game scene, and its clear flag.
 public class DefenderTests
 {
     [DllImport("__Internal")]

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// J1-J6 for Spy Hunter and APB: wheel, pedal, buttons, Spy Hunter's clear flag and gear, APB's
+// Spy Hunter and APB: wheel, pedal, buttons, Spy Hunter's clear flag and gear, APB's
 // accelerometer filter and score reset.
 public class DrivingGamesTests
 {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// J1-J6 for Gauntlet and Gauntlet II: the selected character's controls, the SLAP value, the ROM set,
+// Gauntlet and Gauntlet II: the selected character's controls, the SLAP value, the ROM set,
 // and the sound queue.
 public class GauntletTests
 {

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J1-J5 for Joust and J16, through the game scene as the start builds it.
+// Joust through the game scene as the start builds it, and Game Center.
 public class JoustTests
 {
     static EmuGameBase StartJoust(bool withRoms = true)

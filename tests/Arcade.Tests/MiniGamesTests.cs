@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J11 pool and J12 skee-ball, started from the arcade scene as the start builds it.
+// Pool and skee-ball, started from the arcade scene as the start builds it.
 public class MiniGamesTests
 {
     static readonly POINTER_INFO.INPUT_EVENT Press = POINTER_INFO.INPUT_EVENT.PRESS, Drag = POINTER_INFO.INPUT_EVENT.DRAG, Release = POINTER_INFO.INPUT_EVENT.RELEASE;

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J13 news feed, J14 dynamic content and J15 notification strings, against a content host on this
+// The news feed, the dynamic content and the notification strings, against a content host on this
 // machine.
 public class NewsFeedContentTests
 {

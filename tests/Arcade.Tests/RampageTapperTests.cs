@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
-// J1-J6 for Rampage (its per-player control table) and Tapper (its direction buttons).
+// Rampage (its per-player control table) and Tapper (its direction buttons).
 public class RampageTapperTests
 {
     [DllImport("__Internal")]

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// J17: the small components, through the engine loop.
+// The small components, through the engine loop.
 public class SmallComponentsTests
 {
     [Fact]

@@ -340,19 +340,19 @@ public class EmuGameBase : MonoBehaviour
 	void OnEnable()
 	{
 		GameCenter.playerAuthenticatedEvent += PlayerAuthenticated;
-		GameCenter.playerLoggedOutEvent += PlayedLoggedOut;
+		GameCenter.playerLoggedOutEvent += PlayerLoggedOut;
 	}
 	void OnDisable()
 	{
 		GameCenter.playerAuthenticatedEvent -= PlayerAuthenticated;
-		GameCenter.playerLoggedOutEvent -= PlayedLoggedOut;
+		GameCenter.playerLoggedOutEvent -= PlayerLoggedOut;
 	}
 	void PlayerAuthenticated()
 	{
 		Debug.Log(GameName + ": player signed in");
 	}
 	
-	void PlayedLoggedOut()
+	void PlayerLoggedOut()
 	{
 		Debug.Log(GameName + ": player signed out");
 	}

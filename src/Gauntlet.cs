@@ -271,10 +271,10 @@ class Gauntlet : EmuGameBase
 
 	/// <summary>
 	/// Gauntlet 1's events remapped to clips. Each line "event clip" of the remap list (Resources
-	/// fileGamePath + "soundremap") adds the event to soundPairs and, at the same index, the clip's
-	/// SoundInitData (Resources fileGamePath + clip + ext) to soundPairs1.
+	/// fileGamePath + "soundremap") adds the event to soundEvents and, at the same index, the clip's
+	/// SoundInitData (Resources fileGamePath + clip + ext) to soundInits.
 	/// </summary>
-	protected void DoGauntlet1SoundRemap(string fileGamePath, string ext, ref System.Collections.ArrayList soundPairs, ref System.Collections.ArrayList soundPairs1 )
+	protected void DoGauntlet1SoundRemap(string fileGamePath, string ext, ref System.Collections.ArrayList soundEvents, ref System.Collections.ArrayList soundInits )
 	{
 		TextAsset remap = Resources.Load(fileGamePath + "soundremap", typeof(TextAsset)) as TextAsset;
 		if (remap == null)
@@ -288,8 +288,8 @@ class Gauntlet : EmuGameBase
 			int soundEvent;
 			if (fields.Length < 2 || !int.TryParse(fields[0], out soundEvent))
 				continue;
-			soundPairs.Add(soundEvent);
-			soundPairs1.Add(new SoundInitData(fileGamePath + fields[1] + ext, AudioAction.Play));
+			soundEvents.Add(soundEvent);
+			soundInits.Add(new SoundInitData(fileGamePath + fields[1] + ext, AudioAction.Play));
 		}
 	}
 
@@ -299,16 +299,16 @@ class Gauntlet : EmuGameBase
 		queuedSoundList = new Queue<SoundIdPair>();
 		if (GameSelector != GameType.Gauntlet)
 			return;
-		System.Collections.ArrayList soundPairs = new System.Collections.ArrayList();
-		System.Collections.ArrayList soundPairs1 = new System.Collections.ArrayList();
+		System.Collections.ArrayList soundEvents = new System.Collections.ArrayList();
+		System.Collections.ArrayList soundInits = new System.Collections.ArrayList();
 		// Resources names take no extension.
-		DoGauntlet1SoundRemap(GameName + "/", "", ref soundPairs, ref soundPairs1);
+		DoGauntlet1SoundRemap(GameName + "/", "", ref soundEvents, ref soundInits);
 		mSoundRemap = new Dictionary<int, SoundIdPair>();
-		for (int i = 0; i < soundPairs.Count; i++)
+		for (int i = 0; i < soundEvents.Count; i++)
 		{
-			SoundInitData data = (SoundInitData)soundPairs1[i];
+			SoundInitData data = (SoundInitData)soundInits[i];
 			AudioClip clip = Resources.Load(data.name, typeof(AudioClip)) as AudioClip ?? new AudioClip { name = data.name };
-			mSoundRemap[(int)soundPairs[i]] = new SoundIdPair(new Sound(clip, data.action), (int)soundPairs[i]);
+			mSoundRemap[(int)soundEvents[i]] = new SoundIdPair(new Sound(clip, data.action), (int)soundEvents[i]);
 		}
 	}
 

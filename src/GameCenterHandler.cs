@@ -354,9 +354,7 @@ public class GameCenterHandler : MonoBehaviour
             return;
         }
 
-        GameCenterLeaderboardTimeScope timeScope = scope;
-
-        NPBinding.GameServices.ShowLeaderBoardUIWithTimeScope(QUASANIXSkwirlMoneyCenter.APP_CODE + "leaderboard", (int) timeScope);
+        NPBinding.GameServices.ShowLeaderBoardUIWithTimeScope(QUASANIXSkwirlMoneyCenter.APP_CODE + "leaderboard", (int) scope);
     }
     #endregion
 

@@ -25,6 +25,6 @@ public static class AnalyticsUtils
 	public static void ReportEventWithMap(string eventName, Dictionary<string, object> map)
 	{
 		if (ArcadeCloudValues.kCanCollectAnalytics)
-			Flurry.LogEvent(eventName + " " + string.Join(", ", new List<string>(System.Linq.Enumerable.Select(map, p => p.Key + "=" + p.Value))));
+			Flurry.LogEvent(eventName + " " + string.Join(", ", System.Linq.Enumerable.Select(map, p => p.Key + "=" + p.Value)));
 	}
 }
